@@ -1,0 +1,42 @@
+using System;
+using System.ComponentModel;
+
+using DRAVABEX.Applications.Global.Base;
+using DRAVABEX.Applications.Global.DokumentDatenbank;
+using DRAVABEX.Applications.KOrg.Postbuch;
+using DRAVABEX.Applications.Resources;
+using DRAVABEX.CADCommon;
+using DRAVABEX.CSharp;
+using DRAVABEX.CSharp.Structures;
+using DRAVABEX.Data;
+using DRAVABEX.Data.SQL;
+using DRAVABEX.Data.XML;
+using DRAVABEX.EMail;
+using DRAVABEX.KFO.TransferableObjectSystem;
+using DRAVABEX.OLEAutomation;
+using DRAVABEX.Tsenit.DMS;
+using DRAVABEX.Utilities.Exceptions;
+using DRAVABEX.Windows.Forms;
+
+namespace DRAVABEX.Applications.KOrg.EMail
+{
+    [Description("E-Mail")]
+    public enum BearbeitungszustaendeApplication
+    {
+        [Description("E-Mail")] Document1
+    }
+
+    /// <summary>
+    /// Bit flags, so External and UpdateMode combine freely; a new mode needs its own power of two,
+    /// and None (0) means neither is set.
+    /// </summary>
+    [Flags]
+    public enum Features
+    {
+        None = 0,
+
+        External = 0x1,
+
+        UpdateMode = 0x2
+    }
+}
