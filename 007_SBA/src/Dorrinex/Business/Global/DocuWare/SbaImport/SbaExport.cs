@@ -294,9 +294,10 @@ namespace Dorrinex.Business.Global.DocuWare.SbaImport
                 XmlNodeList indexNodes = xmlDocument.GetElementsByTagName("INDEX");
                 bool gefunden = false;
                 bool barcodeGelesen = false;
+                string heftId = HeftID;
                 foreach(XmlNode indexNode in indexNodes)
                 {
-                    if(ReadNode.ByName(indexNode, "HEFT_ID") != HeftID)
+                    if(ReadNode.ByName(indexNode, "HEFT_ID") != heftId)
                         continue;
 
                     string indexName = ReadNode.ByName(indexNode, "NAME");
@@ -460,7 +461,7 @@ namespace Dorrinex.Business.Global.DocuWare.SbaImport
                     {
                         SbaHeftung heftung = new SbaHeftung(heftungNode, xmlDocument, sbaDatenübernahme, readBarcode);
                         HeftId = heftung.HeftID ?? heftung.HeftID;
-                        Barcode = heftung.Barcode ?? heftung.Barcode;
+                        Barcode = heftung.Barcode ?? Barcode;
                         Heftungen.Add(heftung);
                         if(heftung.HasVolltextDateien)
                             HasVolltextDateien = true;
