@@ -39,7 +39,7 @@ namespace SBA.Tools.Export.Resources
                     _workerBelegDocAsPdf.DoWork -= _workerBelegDocAsPdf_DoWork;
                     _workerBelegDocAsPdf.RunWorkerCompleted -= _workerBelegDocAsPdf_RunWorkerCompleted;
 
-                    if (_bs != null)
+                    if (_bs != null && Marshal.IsComObject(_bs))
                     {
                         Marshal.ReleaseComObject(_bs);
                     }
@@ -60,9 +60,9 @@ namespace SBA.Tools.Export.Resources
         private bool _workerBelegDocAsPdfDone;
 
         /// <summary>
-        /// COM object created by class ID for every instance; released in Dispose.
+        /// COM object created for every instance; released in Dispose.
         /// </summary>
-        private readonly Interop.srvBS.BSToolsClass _bs = (Interop.srvBS.BSToolsClass)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("1EE19E16-6570-11D1-810C-00A0244FBEE2")));
+        private readonly Interop.srvBS.BSToolsClass _bs = new Interop.srvBS.BSToolsClass();
         private readonly BackgroundWorker _workerBelegDocAsPdf = new BackgroundWorker { WorkerReportsProgress = true };
         private SBARechnungExportResult _aktBelegAlsPdfResult;
         /// <summary>
@@ -544,6 +544,8 @@ namespace SBA.Tools.Export.Resources
                         {
                             protMessage = "Archiv-ID " + archivIdProps.ArchivGUID + ": Dokument " + exportedDocAbsPathName + " konnte nicht erstellt werden.";
                             errorOccured = true;
+                            expState.Result = Uniarchiv.UACommonUD.ArcExportUDD2.ExportState.RESULT.Error;
+                            expState.Message = protMessage;
                         }
                     }
                     else
@@ -557,6 +559,8 @@ namespace SBA.Tools.Export.Resources
                             protMessage = "Archiv-ID " + archivIdProps.ArchivGUID + ": Fehler bei der Erstellung des PDF-Dokumentes";
                         }
                         errorOccured = true;
+                        expState.Result = Uniarchiv.UACommonUD.ArcExportUDD2.ExportState.RESULT.Error;
+                        expState.Message = protMessage;
                     }
 
                     if (protMessage.Length > 0)

@@ -1,0 +1,9 @@
+namespace SBA.Tools.ExportHelper.Enumerations
+{
+    public enum EnExportResult
+    {
+        Erfolgreich,
+        TeilweiseErfolgreich,
+        Fehler
+    }
+}
