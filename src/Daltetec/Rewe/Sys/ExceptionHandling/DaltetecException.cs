@@ -1,0 +1,11 @@
+using System;
+
+namespace Daltetec.Rewe.Sys.ExceptionHandling
+{
+    public class DaltetecException : Exception
+    {
+        public DaltetecException(string message) : base(message)
+        {
+        }
+    }
+}
