@@ -42,13 +42,13 @@ namespace DRAVABEX.Applications.KOrg.EMail
 
 					//Use the year of the last received mail. If this fails, use the year of the last sent mail. If this fails, use
 					//the current date
-					if (t["ReceivedTime"] != null && t["ReceivedTime"].GetType() == typeof(DateTime))
+					if (t["Received"] != null && t["Received"].GetType() == typeof(DateTime))
 					{
-						t["Year"] = ((DateTime)t["ReceivedTime"]).Year;
+						t["Year"] = ((DateTime)t["Received"]).Year;
 					}
-					else if (t["SentTime"] != null && t["SentTime"].GetType() == typeof(DateTime))
+					else if (t["Sent"] != null && t["Sent"].GetType() == typeof(DateTime))
 					{
-						t["Year"] = ((DateTime)t["SentTime"]).Year;
+						t["Year"] = ((DateTime)t["Sent"]).Year;
 					}
 					else
 					{

@@ -2,20 +2,7 @@ using System;
 using System.ComponentModel;
 
 using DRAVABEX.Applications.Global.Base;
-using DRAVABEX.Applications.Global.DokumentDatenbank;
 using DRAVABEX.Applications.KOrg.Postbuch;
-using DRAVABEX.Applications.Resources;
-using DRAVABEX.CADCommon;
-using DRAVABEX.CSharp;
-using DRAVABEX.CSharp.Structures;
-using DRAVABEX.Data;
-using DRAVABEX.Data.SQL;
-using DRAVABEX.Data.XML;
-using DRAVABEX.EMail;
-using DRAVABEX.KFO.TransferableObjectSystem;
-using DRAVABEX.OLEAutomation;
-using DRAVABEX.Tsenit.DMS;
-using DRAVABEX.Utilities.Exceptions;
 using DRAVABEX.Windows.Forms;
 
 namespace DRAVABEX.Applications.KOrg.EMail
