@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
 
@@ -48,7 +49,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
         {
             base.SetSpecials();
 
-            foreach (var param in SpecialProperties.Split(new char[] { ' ' }))
+            foreach (var param in System.Text.RegularExpressions.Regex.Matches(SpecialProperties, @"[^\s""]+=""[^""]*""|[^\s""]+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value.Replace("\"", "")))
             {
                 if (param.StartsWith("SachgebietBez="))
                 {
@@ -160,7 +161,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
         {
             base.SetSpecials();
 
-            foreach (var param in SpecialProperties.Split(new char[] { ' ' }))
+            foreach (var param in System.Text.RegularExpressions.Regex.Matches(SpecialProperties, @"[^\s""]+=""[^""]*""|[^\s""]+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value.Replace("\"", "")))
             {
                 if (param.StartsWith("WatchPath="))
                 {
@@ -259,10 +260,10 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
             string Geheim = "<CRYPT_KEY>";
             try
             {
-                Type typ = Type.GetTypeFromCLSID(new Guid("DB4E297D-17FB-11D3-9C39-0000E8614934"));
-                Interop.srvBS.BSCryptClass Crypt = (Interop.srvBS.BSCryptClass)Activator.CreateInstance(typ);
+                Interop.srvBS.BSCryptClass Crypt = new Interop.srvBS.BSCryptClass();
                 crypt = Crypt.gsCryptStringRC4Hex(crypt, Geheim, ref encrypt);
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(Crypt);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(Crypt))
+                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(Crypt);
             }
             catch (Exception)
             {

@@ -451,10 +451,10 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 				aufgabe.SetZugeordneteMandantIds(GetAufgabeZugeordneteMandantIds(aufgabe));
 
 				List<int> mandantnrs =  GetMandantNrn(mandanten, isKanzleien:false);
-				aufgabe.SetMandantNrn(mandantnrs, useKanzlei:false);
+				aufgabe.SetMandantNrn(mandantnrs, isKanzleien:false);
 
 				List<int> kanzleinrs =  GetMandantNrn(mandanten, isKanzleien:true);
-				aufgabe.SetMandantNrn(kanzleinrs, useKanzlei:true);
+				aufgabe.SetMandantNrn(kanzleinrs, isKanzleien:true);
 			}
 			// Removal is deferred because the list cannot change while the foreach above iterates
 			// it.

@@ -273,7 +273,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 
                 if (_detail.GridViewMandanten.RowCount > 0)
                 {
-                    _ = _detail.GridViewMandanten.SelectRow(0);
+                    _detail.GridViewMandanten.SelectRow(0);
                 }
 
                 _detail.GridControlMandanten.Enabled = false;
@@ -299,7 +299,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
             // Fokus setzen
             if (selectedRows.Length == 0 && gridViewAufgaben.RowCount > 0)
             {
-                _ = gridViewAufgaben.SelectRow(0);
+                gridViewAufgaben.SelectRow(0);
             }
 
             // Detail initialisieren
@@ -436,7 +436,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
             }
 
             _ = _bo.CurrentAufgabe;
-            _ = _bo.DeleteAufgabe(_bo.CurrentAufgabe);
+            _bo.DeleteAufgabe(_bo.CurrentAufgabe);
 
             _bo.Refresh();
             InitDataSourceAndDetails();
@@ -607,7 +607,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
             if (info.InRow || info.InRowCell)
             {
                 gridView1.FocusedRowHandle = info.RowHandle;
-                _ = popupMenuGridView1.ShowPopup(System.Windows.Forms.Control.MousePosition);
+                popupMenuGridView1.ShowPopup(System.Windows.Forms.Control.MousePosition);
             }
         }
 
