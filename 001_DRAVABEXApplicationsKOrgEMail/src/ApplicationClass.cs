@@ -473,7 +473,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 				}
 
 				resp = t.GetPropertyString("ResponsiblePartner");
-				if (resp.Length == 0 || resp == "0")
+				if (resp == null || resp.Length == 0 || resp == "0")
 				{
 					// An empty partner or "0" is stored as NULL.
 					t["ResponsiblePartner"] = System.DBNull.Value;

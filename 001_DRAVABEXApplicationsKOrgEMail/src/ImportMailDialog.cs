@@ -1041,7 +1041,7 @@ namespace DRAVABEX.Applications.KOrg.EMail {
         }
 
         private void ImportMailDialog_Load( object sender, EventArgs e ) {
-            if( (_model.ApplicationFeatures & ApplicationFeature.AppendMitarbeiter) > 0 ) {
+            if( (_model.ApplicationFeatures & Features.External) > 0 ) {
                 mitarbeiterLabel.Text = "Mitarbeiter: " + _model.UserName;
                 bodyBox.Enabled = true;
             } else {
@@ -1049,7 +1049,7 @@ namespace DRAVABEX.Applications.KOrg.EMail {
                 bodyBox.Enabled = false;
             }
             // In this mode the keyword and the year are always entered by hand.
-            if( (_model.ApplicationFeatures & ApplicationFeature.NullMode) > 0 ) {
+            if( (_model.ApplicationFeatures & Features.UpdateMode) > 0 ) {
                 buttonAcceptAndKeep.Visible = false;
                 radioUseOwn.Checked = true;
                 radioUseSpecifiedYear.Checked = true;
