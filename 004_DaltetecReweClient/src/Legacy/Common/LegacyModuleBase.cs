@@ -85,7 +85,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common
 			ServiceLocator.RegisterTypeForServiceScope<MultipleComInstance<BRRechteClassClass>, MultipleComInstance<BRRechteClassClass>>("RibbonWindowRegion", Daltetec.Framework.Shared.Core.SharedFunctions.ContainerExtensions.LifetimePolicy.ContainerControlled);
 
 			// AccessControl
-			ServiceLocator.RegisterType<IAccessControl, AccessControl>(Daltetec.Framework.Shared.Core.SharedFunctions.ContainerExtensions.LifetimePolicy.ContainerControlled);
+			ServiceLocator.RegisterType<IAccessControl, AccessControl.Interop.AccessControl>(Daltetec.Framework.Shared.Core.SharedFunctions.ContainerExtensions.LifetimePolicy.ContainerControlled);
 			// AccessControl must be registered before this resolve. InitUserRights then runs on
 			// each module's Initialize, not just once.
 			ServiceLocator.GetInstance<IAccessControl>().Initialize();

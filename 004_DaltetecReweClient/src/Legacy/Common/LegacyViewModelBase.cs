@@ -65,8 +65,8 @@ namespace Daltetec.Rewe.Client.Legacy.Common
             get
             {
                 // Created once. Both execute and can-execute forward to PrintDocumentCommand with
-                // PrintMode.Printer, so the command is only available when that command is.
-                return _PrintCommand ?? (_PrintCommand = new DelegateCommand<object>(param => PrintDocumentCommand.Execute(PrintMode.Printer), param => PrintDocumentCommand.CanExecute(PrintMode.Printer)));
+                // PrintMode.PrintWithDialog, so the command is only available when that command is.
+                return _PrintCommand ?? (_PrintCommand = new DelegateCommand<object>(param => PrintDocumentCommand.Execute(PrintMode.PrintWithDialog), param => PrintDocumentCommand.CanExecute(PrintMode.PrintWithDialog)));
             }
         }
 
@@ -74,8 +74,8 @@ namespace Daltetec.Rewe.Client.Legacy.Common
         {
             get
             {
-                // Same as PrintCommand, but with PrintMode.PrintPreview.
-                return _PrintPreviewCommand ?? (_PrintPreviewCommand = new DelegateCommand<object>(param => PrintDocumentCommand.Execute(PrintMode.PrintPreview), param => PrintDocumentCommand.CanExecute(PrintMode.PrintPreview)));
+                // Same as PrintCommand, but with PrintMode.Preview.
+                return _PrintPreviewCommand ?? (_PrintPreviewCommand = new DelegateCommand<object>(param => PrintDocumentCommand.Execute(PrintMode.Preview), param => PrintDocumentCommand.CanExecute(PrintMode.Preview)));
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using File.Handling;
 
 namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
 {

@@ -259,7 +259,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
                 if (_DbLockTimeout == -1)
                 {
                     string timeOut = null;
-                    GetProperty(ref timeOut, DatenIni, _DATEN_DATEN_SECTION, _DATEN_COMMANDTIMEOUT_KEY, SrpIniDefaultValues.DBLOCKTIMEOUT.ToString(), false);
+                    GetProperty(ref timeOut, DatenIni, _DATEN_DATEN_SECTION, _DATEN_LOCKTIMEOUT_KEY, SrpIniDefaultValues.DBLOCKTIMEOUT.ToString(), false);
                     _DbLockTimeout = Convert.ToInt32(timeOut);
                 }
                 return _DbLockTimeout;

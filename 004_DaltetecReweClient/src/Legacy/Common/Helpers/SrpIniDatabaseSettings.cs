@@ -51,7 +51,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
                 }
                 else
                 {
-                    this["TrustedConnection"] = "Yes";
+                    this["Trusted_Connection"] = "Yes";
                 }
             }
         }
@@ -100,7 +100,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
             {
                 if (_DbLockTimeout == -1)
                 {
-                    var commandTimeout = ReadValueFromIniFileWrapper(_InifileWrapper, "Daten", "CommandTimeout", "180");
+                    var commandTimeout = ReadValueFromIniFileWrapper(_InifileWrapper, "Daten", "LockTimeout", "180");
                     if (!int.TryParse(commandTimeout, out _DbLockTimeout))
                     {
                         throw new ApplicationException($"Fehler beim Lesen des Datenbank LockTimeouts ({commandTimeout}). Bitte korrigieren Sie die Einstellungen.");

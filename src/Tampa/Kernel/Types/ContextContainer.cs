@@ -1,0 +1,7 @@
+namespace Tampa.Kernel.Types
+{
+    /// <summary>Extended context data of a document (dialog results, print destination files …).</summary>
+    public class ContextContainer
+    {
+    }
+}
