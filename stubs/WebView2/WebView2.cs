@@ -18,13 +18,12 @@ namespace Microsoft.Web.WebView2.WinForms
 
     public class WebView2 : Control, ISupportInitialize
     {
-        private readonly TextBox _page = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
-        private readonly PictureBox _picture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, Visible = false };
+        private readonly TextBox _page = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both };
 
         public WebView2()
         {
-            Controls.Add(_picture);
             Controls.Add(_page);
+            BackgroundImageLayout = ImageLayout.Zoom;
         }
 
         public event EventHandler<CoreWebView2InitializationCompletedEventArgs> CoreWebView2InitializationCompleted;
@@ -36,6 +35,12 @@ namespace Microsoft.Web.WebView2.WinForms
         public double ZoomFactor { get; set; } = 1d;
         public CoreWebView2 CoreWebView2 { get; private set; }
         public Uri Source { get; private set; }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            _page.Bounds = ClientRectangle;
+        }
 
         public void BeginInit()
         {
@@ -78,7 +83,7 @@ namespace Microsoft.Web.WebView2.WinForms
         {
             Source = uri;
             _page.Text = string.Empty;
-            _picture.Image = null;
+            BackgroundImage = null;
             Show(uri.ToString());
             if (!uri.IsFile || !File.Exists(uri.LocalPath))
                 return;
@@ -86,11 +91,10 @@ namespace Microsoft.Web.WebView2.WinForms
             if (extension == ".txt" || extension == ".xml")
                 Show(File.ReadAllText(uri.LocalPath));
             else if (extension == ".png" || extension == ".jpg" || extension == ".bmp" || extension == ".gif" || extension == ".tif")
-                _picture.Image = Image.FromFile(uri.LocalPath);
+                BackgroundImage = Image.FromFile(uri.LocalPath);
             else
                 Show(Path.GetFileName(uri.LocalPath) + ", " + new FileInfo(uri.LocalPath).Length + " Bytes");
-            _picture.Visible = _picture.Image != null;
-            _page.Visible = !_picture.Visible;
+            _page.Visible = BackgroundImage == null;
         }
 
         internal void Show(string line)
