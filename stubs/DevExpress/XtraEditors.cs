@@ -22,7 +22,8 @@ namespace DevExpress.XtraEditors.Repository
         public AppearanceObject Appearance { get; }
         public MaskSettings MaskSettings { get; } = new MaskSettings();
         public int MaxLength { get => (Owner as TextBox)?.MaxLength ?? 0; set { if (Owner is TextBox t) t.MaxLength = value; } }
-        public ComboBox.ObjectCollection Items => ((ComboBox)Owner).Items;
+        private ComboBoxItemCollection _items;
+        public ComboBoxItemCollection Items => _items ?? (_items = new ComboBoxItemCollection((ComboBoxEdit)Owner));
         public FormatInfo DisplayFormat { get; } = new FormatInfo();
         public FormatInfo EditFormat { get; } = new FormatInfo();
         private RepositoryItem _calendar;
@@ -43,6 +44,18 @@ namespace DevExpress.XtraEditors.Repository
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
         public void Set(string name, object value) => _values[name] = value;
         internal bool IsNumeric => _values.TryGetValue("mask", out var m) && "d".Equals(m);
+    }
+
+    /// <summary>The items of a combo box; an added item equal to the editor's value shows as selected.</summary>
+    public class ComboBoxItemCollection
+    {
+        private readonly ComboBoxEdit _owner;
+        internal ComboBoxItemCollection(ComboBoxEdit owner) { _owner = owner; }
+        public int Count => _owner.Items.Count;
+        public object this[int index] => _owner.Items[index];
+        public void Add(object item) { _owner.Items.Add(item); _owner.ShowValue(); }
+        public void AddRange(object[] items) { _owner.Items.AddRange(items); _owner.ShowValue(); }
+        public void Clear() => _owner.Items.Clear();
     }
 
     public class RepositoryItemCheckedComboBoxEdit : RepositoryItem
@@ -147,14 +160,25 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A drop-down list whose value is the selected item.</summary>
+    /// <summary>A drop-down list; its value is kept apart from the items (as the original keeps it) and shows when it is one of them.</summary>
     public class ComboBoxEdit : ComboBox
     {
+        private object _value;
+        private bool _showing;
         public ComboBoxEdit() { DropDownStyle = ComboBoxStyle.DropDownList; Properties = new RepositoryItem(this); }
         public RepositoryItem Properties { get; }
-        public object EditValue { get => SelectedItem; set { if (value == null) SelectedIndex = -1; else SelectedItem = value; } }
+        public object EditValue
+        {
+            get => _value;
+            set { var changed = !Equals(_value, value); _value = value; ShowValue(); if (changed) EditValueChanged?.Invoke(this, EventArgs.Empty); }
+        }
         public event EventHandler EditValueChanged;
-        protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); EditValueChanged?.Invoke(this, e); }
+        internal void ShowValue() { _showing = true; SelectedIndex = _value == null ? -1 : Items.IndexOf(_value); _showing = false; }
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            if (!_showing && SelectedIndex >= 0) EditValue = SelectedItem;
+        }
     }
 
     /// <summary>A date picker whose value may be empty (unchecked).</summary>
@@ -232,10 +256,10 @@ namespace DevExpress.XtraEditors
             PopupWindow = null;
             window.Controls.OfType<PopupContainerControl>().First().Controls.OfType<CheckedListBoxControl>().First().Items.Clear();
             window.Close();
-            RefreshText();
+            RefreshEditValue();
         }
 
-        internal void RefreshText() => Text = string.Join(", ", Properties.Items.Where(i => i.CheckState == CheckState.Checked));
+        public void RefreshEditValue() => Text = string.Join(", ", Properties.Items.Where(i => i.CheckState == CheckState.Checked));
         protected override void OnClick(EventArgs e) { base.OnClick(e); if (PopupWindow == null) ShowPopup(); }
     }
 
