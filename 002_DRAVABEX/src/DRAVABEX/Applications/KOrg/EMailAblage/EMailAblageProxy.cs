@@ -6,6 +6,7 @@ using System.Data;
 using DRAVABEX.Diagnostics;
 using DRAVABEX.TsenitNET;
 using DRAVABEX.TsenitNET.KOrg;
+using DRAVABEX.Applications.KOrg.Postbuch;
 
 namespace DRAVABEX.Applications.KOrg.EMailAblage
 {
