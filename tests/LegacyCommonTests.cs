@@ -92,13 +92,14 @@ public class LegacyCommonTests : LegacyIniTests
         public void PersistDocumentPoco(object parent, DocumentPoco documentPoco, PersistAction persistAction) => throw new NotSupportedException();
     }
 
-    class AccessControlCmc : IAccessControlCmc
+    internal class AccessControlCmc : IAccessControlCmc
     {
         public List<object[]> Calls = new List<object[]>();
+        public bool Allowed;
         public bool IsAccessAllowed(IAccessControlPrincipal principal, AccessControlPermissions requestedPermissions, string securableCategoryName, Guid securableId, string functionCategoryName, Guid functionId)
         {
             Calls.Add(new object[] { principal, requestedPermissions, securableCategoryName, securableId, functionCategoryName, functionId });
-            return false;
+            return Allowed;
         }
     }
 
