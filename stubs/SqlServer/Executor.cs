@@ -149,7 +149,6 @@ namespace SqlServer
 				}
 				if (!r.End) r.Byte();
 				var ctx = new Ctx { InProc = true };
-				bool nocount = _nocount;
 				try
 				{
 					string proc = name.Split('.').Last().Trim('[', ']');
@@ -170,16 +169,7 @@ namespace SqlServer
 					else
 					{
 						Proc p = _engine.Find(proc) ?? throw new SqlError(2812, "Could not find stored procedure '" + proc + "'.");
-						for (int i = 0; i < p.Params.Count; i++)
-						{
-							Decl d = p.Params[i];
-							int k = names.FindIndex(x => x.Equals(d.Name, StringComparison.OrdinalIgnoreCase));
-							if (k < 0 && i < names.Count && names[i] == "") k = i;
-							if (k >= 0 && (given[k] || d.Default == null)) Set(ctx, d, values[k]);
-							else if (d.Default != null) Set(ctx, d, Eval(d.Default, ctx));
-							else throw new SqlError(201, "Procedure or function '" + p.Name + "' expects parameter '" + d.Name + "', which was not supplied.");
-						}
-						Run(p.Body, ctx);
+						ctx = Call(p, names, values, given);
 					}
 					w.Write((byte)0x79);
 					w.Write(ctx.Status);
@@ -192,8 +182,59 @@ namespace SqlServer
 					w.DoneToken(TdsWriter.DoneProc, (ushort)(r.End ? 0 : 1), 0xE0, 0);
 				}
 				catch (Exception e) { Fail(e, TdsWriter.DoneProc); }
-				_nocount = nocount;
 			}
+		}
+
+		/// <summary>Runs a stored procedure with the arguments by name (or by position when unnamed).</summary>
+		Ctx Call(Proc p, List<string> names, List<object> values, List<bool> given)
+		{
+			var ctx = new Ctx { InProc = true };
+			bool nocount = _nocount;
+			try
+			{
+				for (int i = 0; i < p.Params.Count; i++)
+				{
+					Decl d = p.Params[i];
+					int k = names.FindIndex(x => x.Equals(d.Name, StringComparison.OrdinalIgnoreCase));
+					if (k < 0 && i < names.Count && names[i] == "") k = i;
+					if (k >= 0 && (given[k] || d.Default == null)) Set(ctx, d, values[k]);
+					else if (d.Default != null) Set(ctx, d, Eval(d.Default, ctx));
+					else throw new SqlError(201, "Procedure or function '" + p.Name + "' expects parameter '" + d.Name + "', which was not supplied.");
+				}
+				Run(p.Body, ctx);
+			}
+			finally { _nocount = nocount; }
+			return ctx;
+		}
+
+		/// <summary>EXEC [@status =] name [@param =] value|@variable [OUTPUT], ... inside a batch or procedure.</summary>
+		void ExecStatement(List<Tok> t, Ctx outer)
+		{
+			string status = t.Count > 1 && t[0].IsVar && t[1].Text == "=" ? t[0].Text : null;
+			int i = status == null ? 0 : 2;
+			string name = t[i].Bare;
+			while (i + 2 < t.Count && t[i + 1].Text == ".") { i += 2; name = t[i].Bare; }
+			Proc p = _engine.Find(name) ?? throw new SqlError(2812, "Could not find stored procedure '" + name + "'.");
+			var names = new List<string>();
+			var values = new List<object>();
+			var outputs = new List<string>();
+			foreach (List<Tok> arg in Sql.SplitCommas(t.Skip(i + 1).ToList()))
+			{
+				bool named = arg.Count > 2 && arg[0].IsVar && arg[1].Text == "=";
+				List<Tok> expr = arg.Skip(named ? 2 : 0).ToList();
+				bool output = expr.Count > 1 && (expr[expr.Count - 1].Is("OUTPUT") || expr[expr.Count - 1].Is("OUT"));
+				if (output) expr.RemoveAt(expr.Count - 1);
+				names.Add(named ? arg[0].Text : "");
+				values.Add(Eval(expr, outer));
+				outputs.Add(output ? expr[0].Text : null);
+			}
+			Ctx ctx = Call(p, names, values, names.Select(x => true).ToList());
+			for (int k = 0; k < names.Count; k++)
+			{
+				string param = names[k] != "" ? names[k] : k < p.Params.Count ? p.Params[k].Name : null;
+				if (outputs[k] != null && param != null) Set(outer, Var(outer, outputs[k]), ctx.Values[param.ToLowerInvariant()]);
+			}
+			if (status != null) Set(outer, Var(outer, status), ctx.Status);
 		}
 
 		/// <summary>Transaction manager request: begin (5), commit (7), rollback (8).</summary>
@@ -270,7 +311,8 @@ namespace SqlServer
 						Tran(s.T[0].Up);
 						break;
 					case "EXEC":
-						throw new SqlError(2812, "EXEC in a batch is not supported by the stand-in; call the procedure as CommandType.StoredProcedure.");
+						ExecStatement(s.T, ctx);
+						break;
 					case "NOOP":
 						break;
 					default:

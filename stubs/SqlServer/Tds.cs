@@ -222,7 +222,7 @@ namespace SqlServer
 					break;
 				case DecimalN: case NumericN:
 					decimal dec = (decimal)v;
-					int[] bits = decimal.GetBits(decimal.Truncate(Math.Round(Math.Abs(dec), Scale) * Pow10(Scale)));
+					int[] bits = decimal.GetBits(decimal.Truncate(Math.Round(Math.Abs(dec), Scale, MidpointRounding.AwayFromZero) * Pow10(Scale)));
 					w.Write((byte)17); w.Write(dec < 0 ? (byte)0 : (byte)1); w.Write(bits[0]); w.Write(bits[1]); w.Write(bits[2]); w.Write(0);
 					break;
 				case DateTimeN:
