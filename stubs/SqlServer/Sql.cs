@@ -1,6 +1,7 @@
 // Stands in for Microsoft SQL Server's T-SQL front end, for the SQL Server stand-in (SqlServer.exe): splits T-SQL
 // into statements (BEGIN/END blocks, IF/ELSE, DECLARE, SET, SELECT @v = ..., RETURN, transactions) and rewrites the
-// rest into SQLite's dialect (dbo. prefixes, TOP n, IDENTITY, SCOPE_IDENTITY(), GETDATE(), ISNULL, alias = expr).
+// rest into SQLite's dialect (dbo. prefixes, TOP n, IDENTITY, SCOPE_IDENTITY(), GETDATE(), ISNULL, CONVERT, alias = expr,
+// + next to a string literal).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -311,6 +312,19 @@ namespace SqlServer
 					if (u != "@@IDENTITY") t.RemoveRange(i + 1, 2);
 				}
 				else if (u == "ISNULL" && call) t[i] = new Tok("IFNULL", 'w');
+				else if (u == "CONVERT" && call)
+				{
+					int e = Close(t, i + 1);
+					List<List<Tok>> args = SplitCommas(t.GetRange(i + 2, e - i - 2));
+					var cast = new List<Tok> { new Tok("CAST", 'w'), new Tok("(", 'o') };
+					cast.AddRange(args[1]);
+					cast.Add(new Tok("AS", 'w'));
+					cast.AddRange(args[0]);
+					cast.Add(new Tok(")", 'o'));
+					t.RemoveRange(i, e - i + 1);
+					t.InsertRange(i--, cast);
+				}
+				else if (t[i].Text == "+" && i > 0 && i + 1 < t.Count && (t[i - 1].Kind == 's' || t[i + 1].Kind == 's')) t[i] = new Tok("||", 'o');
 				else if (u == "LEN" && call) t[i] = new Tok("LENGTH", 'w');
 				else if (u == "TOP")
 				{
