@@ -155,6 +155,18 @@ BEGIN
 END
 GO
 
+-- Documents of the KOrg applications (DataAccessFramework; 002 makes one per mail dropped on an Akte) -------------
+CREATE TABLE tDocument (
+	idDocument int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+	flDocumentTemplate int NOT NULL,
+	flPerson int NOT NULL,
+	flTimeSpan int NOT NULL,
+	flClerk int NOT NULL,
+	dcDescription nvarchar(255) NULL,
+	dtCreated datetime NOT NULL
+)
+GO
+
 -- Automatic tasks (005) ------------------------------------------------------------------------------------------
 CREATE TABLE tAutoAufgabenArt (
 	idAutoAufgabenArt int IDENTITY(1,1) NOT NULL PRIMARY KEY,

@@ -25,9 +25,10 @@ namespace DRAVABEX.TsenitNET.KOrg
 				return null;
 			}
 			DataTable selection = view.Table.Clone();
-			foreach (DataGridViewRow row in SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index))
+			// rows being rebuilt by a reload are not bound yet
+			foreach (DataRowView row in SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index).Select(r => r.DataBoundItem).OfType<DataRowView>())
 			{
-				selection.ImportRow(((DataRowView)row.DataBoundItem).Row);
+				selection.ImportRow(row.Row);
 			}
 			return selection;
 		}
