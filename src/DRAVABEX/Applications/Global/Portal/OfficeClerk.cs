@@ -6,6 +6,5 @@ namespace DRAVABEX.Applications.Global.Portal
     public class OfficeClerk
     {
         public int Ps_Id { get; set; }
-        public string Kurzname { get; set; }
     }
 }

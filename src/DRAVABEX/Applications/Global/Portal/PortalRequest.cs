@@ -19,14 +19,11 @@ namespace DRAVABEX.Applications.Global.Portal
         }
 
         /// <summary>
-        /// The clerk logged on to the product: the member of staff whose short name is the
-        /// logon name (appSettings "Benutzer", else the Windows user name); Ps_Id 0 if unknown.
+        /// The clerk logged on to the product (srvBS: the login's employee id).
         /// </summary>
         public static OfficeClerk GetAngemeldeterMitarbeiterEx()
         {
-            string kurzname = ConfigurationManager.AppSettings["Benutzer"] ?? Environment.UserName;
-            object id = Scalar("SELECT ID FROM V_DRAVABEX_System_Stammdaten_MitarbeiterAll WHERE Kurzname = @p AND DeleteFlag = 0", kurzname);
-            return new OfficeClerk { Ps_Id = id == null || id == DBNull.Value ? 0 : Convert.ToInt32(id), Kurzname = kurzname };
+            return new OfficeClerk { Ps_Id = new Interop.srvBS.BSGlobalClass().BS_plMitIdLogin };
         }
 
         /// <summary>
