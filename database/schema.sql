@@ -336,3 +336,9 @@ CREATE TABLE ImpInformation (
 	ImpInfo_Path nvarchar(260) NULL
 )
 GO
+-- Global values of the installation (PortalRequest.GetGlobalValueBool: set when not 0; 179 portal messages, 180 client import).
+CREATE TABLE tGlobalValue (
+	Id int NOT NULL PRIMARY KEY,
+	Value int NOT NULL DEFAULT 0
+)
+GO

@@ -252,7 +252,7 @@ public class AutoAufgabenTests : AutoAufgabenData
         Assert.False(bo.IsMandantSelectable(102));
         Assert.True(bo.IsMandantSelectable(201));
         Assert.Equal(new[] { 102 }, bo.CurrentAufgabe.GetZugeordneteMandantIds());
-        Assert.Equal(new[] { 101 }, bo.GetDefaultAufgabe().GetZugeordneteMandantIds().Except(new[] { 102 }));
+        Assert.Equal(new[] { 101, 102 }, bo.GetDefaultAufgabe().GetZugeordneteMandantIds().OrderBy(i => i));
     }
 
     [Fact]
@@ -276,12 +276,12 @@ public class AutoAufgabenTests : AutoAufgabenData
     {
         string Arten(Location location) => string.Join(",", Bo(Enums.AufgabenArt.BuchungenAusAOC, location).Aufgabenarten.Select(a => (int)a.Art));
 
-        Assert.Equal("4,1,3,7,6,8", Arten(Location.Zentralakte));
+        Assert.Equal("4,1,0,5,7,3,6,8", Arten(Location.Zentralakte));
         Assert.Equal("4,1", Arten(Location.Mandant));
-        Assert.Equal("4,1,3,7,8", Arten(Location.Kanzlei));
-        Assert.Equal("5,3,8", Arten(Location.Unbekannt));
+        Assert.Equal("4,1,0,5,7,3,8", Arten(Location.Kanzlei));
+        Assert.Equal("0,5,7,3,8", Arten(Location.Unbekannt));
         GlobalValues(0);
-        Assert.Equal("4,1,3,5,8", Arten(Location.Zentralakte));
+        Assert.Equal("4,1,0,5,3,8", Arten(Location.Zentralakte));
     }
 
     [Fact]
