@@ -1,5 +1,7 @@
 using System;
 using System.Configuration;
+using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using Daltetec.Framework.Client.Core.Infrastructure;
 using Daltetec.Framework.Server.Core.DataAccess;
@@ -87,9 +89,17 @@ public class LegacyConfigurationTests : LegacyIniTests
         Assert.Equal("SRV", manager.GetDatabaseConfiguration(DefaultDatabase).DataSource);
         Assert.Contains("Integrated Security=True", manager.GetConnectionString(DefaultDatabase));
 
-        WriteInis("[RELATIV]\r\nDatabase=OTHER\\Rewe2\r\n");
-        FrameworkCommands.LegacyTransactionDataPathSet.Execute(dataDir);
-        Assert.Equal("OTHER", manager.GetDatabaseConfiguration(DefaultDatabase).DataSource);
-        Assert.Contains("Initial Catalog=Rewe2", manager.GetConnectionString(DefaultDatabase));
+        using (var sql = new SqlServerFixture())
+        {
+            WriteInis("[RELATIV]\r\nDatabase=127.0.0.1," + sql.Port + "\\DRAVABEX\r\n");
+            FrameworkCommands.LegacyTransactionDataPathSet.Execute(dataDir);
+            Assert.Equal("127.0.0.1," + sql.Port, manager.GetDatabaseConfiguration(DefaultDatabase).DataSource);
+            using (var connection = manager.CreateConnection(DefaultDatabase))
+            {
+                connection.Open();
+                Assert.Equal(ConnectionState.Open, connection.State);
+                SqlConnection.ClearPool((SqlConnection)connection);
+            }
+        }
     }
 }
