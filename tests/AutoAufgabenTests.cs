@@ -78,6 +78,7 @@ public class AutoAufgabenData : IDisposable
         var bo = Bo(art);
         var aufgabe = bo.GetDefaultAufgabe();
         aufgabe.Aufgabenart = art;
+        aufgabe.Login = bo.MitarbeiterList.Single(m => m.Id == 11);
         aufgabe.Start = new DateTime(2030, 1, 2, 3, 4, 5);
         aufgabe.Rhythmus = Enums.Rhythmus.Stunden;
         aufgabe.RhythmusCount = 2;

@@ -47,7 +47,7 @@ namespace DevExpress.XtraEditors.Repository
     }
 
     /// <summary>The items of a combo box; an added item equal to the editor's value shows as selected.</summary>
-    public class ComboBoxItemCollection
+    public class ComboBoxItemCollection : System.Collections.IEnumerable
     {
         private readonly ComboBoxEdit _owner;
         internal ComboBoxItemCollection(ComboBoxEdit owner) { _owner = owner; }
@@ -56,6 +56,7 @@ namespace DevExpress.XtraEditors.Repository
         public void Add(object item) { _owner.Items.Add(item); _owner.ShowValue(); }
         public void AddRange(object[] items) { _owner.Items.AddRange(items); _owner.ShowValue(); }
         public void Clear() => _owner.Items.Clear();
+        public System.Collections.IEnumerator GetEnumerator() => _owner.Items.GetEnumerator();
     }
 
     public class RepositoryItemCheckedComboBoxEdit : RepositoryItem
@@ -184,7 +185,7 @@ namespace DevExpress.XtraEditors
     /// <summary>A date picker whose value may be empty (unchecked).</summary>
     public class DateEdit : DateTimePicker
     {
-        public DateEdit() { ShowCheckBox = true; Properties = new RepositoryItem(this); }
+        public DateEdit() { ShowCheckBox = true; Checked = false; Properties = new RepositoryItem(this); }
         public RepositoryItem Properties { get; }
         public object EditValue
         {

@@ -51,10 +51,18 @@ namespace DevExpress.XtraGrid
             e.Value = View.GetRowCellDisplayText(e.RowIndex, View.VisibleColumns[e.ColumnIndex]);
         }
 
+        // Only a selection the user made goes to the view; one the DataGridView makes itself is undone.
+        private bool _userInput;
+        protected override void OnMouseDown(MouseEventArgs e) { _userInput = true; base.OnMouseDown(e); _userInput = false; }
+        protected override void OnKeyDown(KeyEventArgs e) { _userInput = true; base.OnKeyDown(e); _userInput = false; }
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); if (View != null) Sync(); }
+
         protected override void OnSelectionChanged(EventArgs e)
         {
             base.OnSelectionChanged(e);
-            if (!Syncing) View?.TakeSelection(SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index), CurrentCellAddress.Y);
+            if (Syncing || View == null) return;
+            if (_userInput) View.TakeSelection(SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index), CurrentCellAddress.Y);
+            else Sync();
         }
 
         protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e)
@@ -65,12 +73,21 @@ namespace DevExpress.XtraGrid
             else if (e.RowIndex >= 0) View?.RaiseRowClick(e.RowIndex);
         }
 
+        // Mono's DataGridView removes its rows on Dispose, then fails on the rows still selected.
+        protected override void Dispose(bool disposing)
+        {
+            Syncing = true;
+            if (disposing && !IsDisposed) ClearSelection();
+            base.Dispose(disposing);
+        }
+
         /// <summary>Shows the view's columns, rows and selection.</summary>
         internal void Sync()
         {
             Syncing = true;
             try
             {
+                ClearSelection();
                 MultiSelect = View.OptionsSelection.MultiSelect;
                 RowHeadersVisible = View.OptionsView.ShowIndicator;
                 var names = View.VisibleColumns.Select(c => c.Name).ToArray();
@@ -82,7 +99,6 @@ namespace DevExpress.XtraGrid
                         Columns.Add(new DataGridViewTextBoxColumn { Name = c.Name, HeaderText = c.Caption, SortMode = DataGridViewColumnSortMode.NotSortable });
                 }
                 if (ColumnCount > 0 && RowCount != View.RowCount) { RowCount = 0; RowCount = View.RowCount; }
-                ClearSelection();
                 foreach (var row in View.GetSelectedRows().Where(r => r < RowCount)) Rows[row].Selected = true;
                 Invalidate();
             }

@@ -85,7 +85,17 @@ namespace DRAVABEX.TsenitNET
 		/// <summary>The container creates the control by its ProgId; here: the type of that ProgId or name in the proxy's assembly.</summary>
 		private TsenitViewControl CreateControl(string progId)
 		{
-			Type type = GetType().Assembly.GetType(progId, false) ?? GetType().Assembly.GetTypes().FirstOrDefault(t =>
+			Type[] types;
+			try
+			{
+				types = GetType().Assembly.GetTypes();
+			}
+			catch (System.Reflection.ReflectionTypeLoadException ex)
+			{
+				// Mono cannot load the assembly's WPF types; the others are still searched.
+				types = ex.Types.Where(t => t != null).ToArray();
+			}
+			Type type = GetType().Assembly.GetType(progId, false) ?? types.FirstOrDefault(t =>
 				t.GetCustomAttributes(typeof(ProgIdAttribute), false).Cast<ProgIdAttribute>().Any(a => a.Value == progId));
 			if (type == null)
 			{
