@@ -47,6 +47,19 @@ namespace Syncfusion.Windows.Forms.Grid
 		}
 
 		/// <summary>
+		/// Return reaches the KeyDown handlers instead of moving the current cell to the next row.
+		/// </summary>
+		protected override bool ProcessDialogKey(Keys keyData)
+		{
+			if (keyData == Keys.Return)
+			{
+				OnKeyDown(new KeyEventArgs(keyData));
+				return true;
+			}
+			return base.ProcessDialogKey(keyData);
+		}
+
+		/// <summary>
 		/// A press on a selected row without modifier keys keeps the selection, so that the whole range can be dragged.
 		/// </summary>
 		protected override void OnMouseDown(MouseEventArgs e)
