@@ -358,4 +358,48 @@ public class AutoAufgabenScreenTests : AutoAufgabenData
         Assert.Equal("", Field<TextEdit>(Detail, "txtSicherung").Text);
         Assert.StartsWith("Überwachtes Verzeichnis auswählen\nWählen Sie das zu überwachende Verzeichnis aus.", Assert.Single(titles).Replace("\r", ""));
     }
+
+    [Fact]
+    public void QuitAsksAboutUnsavedChangesAndCancelKeepsTheDocument()
+    {
+        Save(Enums.AufgabenArt.Devisenkurse);
+        Open(Enums.AufgabenArt.Devisenkurse);
+        Field<TextEdit>(Detail, "txtRhythmus").Text = "5";
+        var quit = new TsenitMessage();
+
+        Assert.Equal("Möchten Sie die Änderungen speichern?", Assert.Single(Dialogs(() => proxy.Quit(ref quit), DialogResult.Cancel)));
+        Assert.Equal(1, quit.ReturnValue);
+        Assert.False(control.IsDisposed);
+
+        quit = new TsenitMessage();
+        Dialogs(() => proxy.Quit(ref quit), DialogResult.No);
+        Assert.Equal(0, quit.ReturnValue);
+        Assert.True(control.IsDisposed);
+    }
+
+    [Fact]
+    public void TheFileImportPanelShowsAndWritesItsSettingsWithOneOffice()
+    {
+        Sql.Execute("INSERT INTO Person_v4 (Ps_Id) VALUES (502)");
+        Sql.Execute("INSERT INTO vzPerson (Ps_Id, ManNr, Mandant, Kanzlei) VALUES (502, 2, 'Kanzlei Nord', 1)");
+        string watch = Directory.CreateDirectory(Path.Combine(Work, "Im port")).FullName;
+        var digibar = new AufgabeDigitalbar();
+        digibar.SetPropertiesDigibar(1, "Allgemein", watch, "", 30, 501, 1);
+        int id = Save(Enums.AufgabenArt.DateiImportAktenmanager, digibar.SpecialProperties);
+        Open(Enums.AufgabenArt.DateiImportAktenmanager);
+        var kanzlei = Field<CheckedComboBoxEdit>(Detail, "cbKanzlei");
+        Assert.Equal((watch, "30", "1 Kanzlei Süd", true), (Field<TextEdit>(Detail, "txtUeberwacht").Text, Field<TextEdit>(Detail, "txtTage").Text,
+            kanzlei.Text, Field<CheckEdit>(Detail, "chkPostbucheintrag").Checked));
+
+        kanzlei.ShowPopup();
+        var list = kanzlei.PopupWindow.Controls.OfType<PopupContainerControl>().Single().Controls.OfType<CheckedListBoxControl>().Single();
+        list.SetItemChecked(1, true);
+        kanzlei.ClosePopup();
+        Field<CheckEdit>(Detail, "chkPostbucheintrag").Checked = false;
+        Assert.Empty(Dialogs(() => Click("barButtonSpeichern")));
+
+        Assert.Equal("2 Kanzlei Nord", kanzlei.Text);
+        Assert.Equal($" Sachgebiet=1 SachgebietBez=Allgemein WatchPath=\"{watch}\" ArchivClearDays=30 KanzleiAkteId=502 Postbucheintrag=0",
+            Sql.Scalar("SELECT ProcessParams FROM tAutoAufgabe WHERE idAutoAufgabe = " + id));
+    }
 }
