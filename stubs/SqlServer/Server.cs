@@ -65,6 +65,7 @@ namespace SqlServer
 			}
 			catch (SocketException) { }
 			catch (ObjectDisposedException) { }
+			catch (InvalidOperationException) { }  // stopped before the first accept
 		}
 
 		public void Dispose()
