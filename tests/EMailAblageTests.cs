@@ -139,6 +139,8 @@ public class EMailAblageTests : IClassFixture<SqlServerFixture>, IDisposable
         Assert.Equal(new[] { "C 2024 Süd Kanzlei", "D 2024 Süd Meier" }, Subjects(Open(0, KOrgPropertyNames.ResponsibleOffice, "400")));
         Assert.Equal(new[] { "D 2024 Süd Meier" }, Subjects(Open(0, KOrgPropertyNames.AssociatedPerson, "1018")));
         Assert.Equal(new[] { "C 2024 Süd Kanzlei" }, Subjects(Open(0, KOrgPropertyNames.AssociatedPersonType, "Kanzlei")));
+        Assert.Empty(Subjects(Open(0, KOrgPropertyNames.ResponsibleOffice, "300' OR '1'='1")));
+        Assert.Empty(Subjects(Open(0, KOrgPropertyNames.AssociatedPersonType, "Kanzlei' OR '1'='1")));
         EMailAblageProxy all = Open(2023, KOrgPropertyNames.AssociatedPersonType, "<alle>");
         Assert.Equal(new[] { "A 2023 Nord" }, Subjects(all));
 
