@@ -342,3 +342,29 @@ CREATE TABLE tGlobalValue (
 	Value int NOT NULL DEFAULT 0
 )
 GO
+
+-- Postbuch (001's import): document templates and the register of incoming and outgoing post ---------------------
+CREATE TABLE tDocumentTemplate (
+	idDocumentTemplate int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+	dlKey int NOT NULL,
+	dlApplication int NOT NULL,
+	dcName nvarchar(100) NULL
+)
+GO
+CREATE TABLE tPostbuch (
+	idPostbuch int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+	dlInbound bit NOT NULL,
+	flDocumentTemplate int NULL,
+	dlShippingType int NULL,
+	dlClientType int NULL,
+	dtDocument datetime NULL,
+	dtSentReceived datetime NULL,
+	flClient int NOT NULL,
+	flResponsibleClerk int NULL,
+	flResponsibleOffice int NULL,
+	dlAssessmentYear int NULL,
+	dcMemo nvarchar(max) NULL,
+	flRecordingClerk int NULL,
+	CONSTRAINT FK_TPOSTBUCH_DOCUMENTTEMPLATE FOREIGN KEY (flDocumentTemplate) REFERENCES tDocumentTemplate (idDocumentTemplate)
+)
+GO

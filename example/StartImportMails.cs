@@ -1,0 +1,31 @@
+using System;
+using System.Collections;
+using System.Configuration;
+using System.IO;
+using DRAVABEX.Applications.KOrg.EMail;
+using DRAVABEX.Common.KOrg.TransferableObjectSystem;
+
+// Host.exe ImportMails <mail file>…: the Outlook add-in loader's "import" command. Like the loader,
+// which saves the selected mails to temporary files that the application removes when done, it
+// hands temporary copies of the files to the E-mail application; the import dialog opens.
+static class StartImportMails
+{
+    public static int Run(string[] args)
+    {
+        if (args.Length == 0)
+        {
+            Console.Error.WriteLine("usage: Host.exe ImportMails <mail file>…");
+            return 2;
+        }
+        DatabaseStore.Instance.ConnectionString = ConfigurationManager.ConnectionStrings["DRAVABEX"].ConnectionString;
+        ArrayList mails = new ArrayList();
+        foreach (string file in args)
+        {
+            string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".msg");
+            File.Copy(file, copy);
+            mails.Add(copy);
+        }
+        new EMailApplicationClass().ExecuteCommand(Constants.CommandImport, mails);
+        return 0;
+    }
+}
