@@ -216,6 +216,34 @@ public class EMailAblageTests : IClassFixture<SqlServerFixture>, IDisposable
     }
 
     [Fact]
+    public void DragToAnAkteMakesLinkedDocumentsAndRemovesThoseThatFailedToLink()
+    {
+        string longSubject = "Angebot " + new string('x', 60);
+        int a = Mail(longSubject), b = Mail("B", person: 18);
+        EMailAblageProxy proxy = Open();
+        IDictionary<int, string> documents;
+
+        Select(proxy);
+        Assert.False(proxy.DropToAkte(17, 8, 1, 7, out documents));
+        Assert.Null(documents);
+
+        Select(proxy, longSubject, "B");
+        Assert.Equal("DRAVABEXDragEMail|1|7|2", Grid(proxy).QueryOleDragData().GetData(typeof(string)));
+        Assert.True(proxy.DropToAkte(17, 8, 1, 7, out documents));
+
+        Assert.Equal(new[] { longSubject.Substring(0, 50), "B" }, documents.Values);
+        int docA = documents.Keys.First(), docB = documents.Keys.Last();
+        Assert.Equal(new[] { a + ":" + docA, b + ":" + docB }, Rows("SELECT flEMail, flDocument FROM tEMailDocument ORDER BY flEMail"));
+        Assert.Equal(new[] { docA + ":17:7:8", docB + ":18:7:8" }, Rows("SELECT idDocument, flPerson, flTimeSpan, flClerk FROM tDocument ORDER BY idDocument"));
+
+        var texts = Answer(DialogResult.OK, () => proxy.DropToAkteFailed(new Dictionary<int, string> { { docB, "B: gehört zu einer anderen Person" } }));
+
+        Assert.Equal(new[] { "Das Verknüpfen des Dokuments ist fehlgeschlagen:\n\nB: gehört zu einer anderen Person\n" }, texts);
+        Assert.Equal(new[] { a + ":" + docA }, Rows("SELECT flEMail, flDocument FROM tEMailDocument"));
+        Assert.Equal(new[] { docA + ":17:7:8" }, Rows("SELECT idDocument, flPerson, flTimeSpan, flClerk FROM tDocument"));
+    }
+
+    [Fact]
     public void PrintDataIsTheListsCurrentViewWithItsHeading()
     {
         Mail("A");
