@@ -146,8 +146,13 @@ sealed class EMailWorld : IDisposable
                         form.Close();
                         continue;
                     }
-                    try { onForm?.Invoke(form); }
-                    catch (Exception ex) { failure = failure ?? ex; form.Close(); }
+                    // posted, not run in the tick: a dialog it opens then gets the ticks of its own loop
+                    if (onForm != null)
+                        form.BeginInvoke(new Action(() =>
+                        {
+                            try { onForm(form); }
+                            catch (Exception ex) { failure = failure ?? ex; form.Close(); }
+                        }));
                 }
             };
             timer.Start();
