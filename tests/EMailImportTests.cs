@@ -10,7 +10,8 @@ using DRAVABEX.Windows.Forms.Controls;
 using Xunit;
 using static EMailWorld;
 
-// 001: importing mails through the loader's command and the import dialog, its error paths, keeping
+// 001: importing mails through the loader's command and the import dialog (a partner that is no valid
+// choice is stored as none), its error paths, keeping
 // a mail with a Postbuch entry, reassigning a filed mail, the loader's rule command.
 public class EMailImportTests : IClassFixture<SqlServerFixture>, IDisposable
 {
@@ -46,13 +47,14 @@ public class EMailImportTests : IClassFixture<SqlServerFixture>, IDisposable
             Assert.Equal("Anfrage", Get<TextBox>(d, "subjectLabel").Text);
             Get<ObjectSelection>(d, "personAuswahl").Text = "Müller";
             suggested = new[] { "kanzleiAuswahl", "mitarbeiterAuswahl", "partnerAuswahl" }.Select(s => Get<ObjectSelection>(d, s).ChosenID).ToArray();
+            Get<ObjectSelection>(d, "partnerAuswahl").Text = "999";
             Click(d, "buttonAccept");
         }, known, other);
 
         Assert.Equal(new[] { "3", "8", "5" }, suggested);
         var rows = new[] { knownId, otherId }.Select(id => w.Row(@"SELECT dcSubject, flResponsibleClerk, flResponsibleOffice, flAssociatedPerson,
             dcAssociatedPersonType, dlYear, dcKeywords, flRecordingClerk, flResponsiblePartner FROM tEMail WHERE dcEntryID = @id", ("@id", id)));
-        Assert.Equal(new[] { "Angebot|8|3|17|Mandant|2024|Angebot|8|-", "Anfrage|8|3|17|Mandant|2024|Anfrage|8|5" }, rows);
+        Assert.Equal(new[] { "Angebot|8|3|17|Mandant|2024|Angebot|8|-", "Anfrage|8|3|17|Mandant|2024|Anfrage|8|-" }, rows);
         Assert.Equal(knownText, w.Filed("17/2024/3_17_2024_" + knownId));
         Assert.Equal(otherText, w.Filed("17/2024/3_17_2024_" + otherId));
         Assert.False(File.Exists(known) || File.Exists(other));
