@@ -119,7 +119,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
             // Copy file to temp-directory
             // We can ignore this value: The caller is responsible for closing the app
             // if he desires to do so!
-            _tmpMsgFile = Path.GetTempPath() + Path.GetFileName(filepath.Replace('\\', '/')) + "_" + DateTime.Now.ToString().Replace(":", "_").Replace(".", "_").Replace(" ", "_").Replace("/", "_") + ".msg";
+            _tmpMsgFile = Path.GetTempPath() + Path.GetFileName(filepath) + "_" + DateTime.Now.ToString().Replace(":", "_").Replace(".", "_").Replace(" ", "_").Replace("/", "_") + ".msg";
             if (File.Exists(_tmpMsgFile))
             {
                 GlobalLog.GetInstance().Info("Reusing existing mailitem");
