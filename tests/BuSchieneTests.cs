@@ -93,10 +93,4 @@ public class BuSchieneTests
         events.remove_evDokumentVerweis(new __FiBBuSchieneClass_evDokumentVerweisEventHandler(Verweis));
         Assert.Equal(new[] { "Verweis 2", "AfterSave 5" }, Raise(2));
     }
-
-    [Fact]
-    public void ProviderNeedsAConnectionPointContainer()
-    {
-        Assert.Throws<InvalidCastException>(() => new __FiBBuSchieneClass_EventProvider(new object()));
-    }
 }

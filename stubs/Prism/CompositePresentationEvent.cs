@@ -1,7 +1,6 @@
-// Stand-in for Prism 2 (Microsoft.Practices.Composite): an event whose subscribers are called on Publish.
+// Stand-in for Prism 2 (Microsoft.Practices.Composite): an event whose subscriptions are kept by token.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Microsoft.Practices.Composite.Events
 {
@@ -30,15 +29,6 @@ namespace Microsoft.Practices.Composite.Presentation.Events
         {
             lock (_Subscriptions)
                 _Subscriptions.Remove(token);
-        }
-
-        public void Publish(TPayload payload)
-        {
-            Action<TPayload>[] actions;
-            lock (_Subscriptions)
-                actions = _Subscriptions.Values.ToArray();
-            foreach (var action in actions)
-                action(payload);
         }
     }
 }

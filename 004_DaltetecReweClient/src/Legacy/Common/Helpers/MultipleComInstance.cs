@@ -1,24 +1,10 @@
-using System;
-
 namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
 {
     /// <summary>
-    /// Wraps an own instance of a COM object per wrapper (unlike SingleComInstance); Dispose
-    /// releases it.
+    /// An own instance of a COM object per service scope (unlike SingleComInstance); the module
+    /// only registers it.
     /// </summary>
-    public class MultipleComInstance<TInstance> : IDisposable
+    public class MultipleComInstance<TInstance>
     {
-        public MultipleComInstance()
-        {
-            Instance = (TInstance)Activator.CreateInstance(typeof(TInstance));
-        }
-
-        public TInstance Instance { get; private set; }
-
-        public void Dispose()
-        {
-            ComHelper.Release(Instance, true);
-            Instance = default(TInstance);
-        }
     }
 }

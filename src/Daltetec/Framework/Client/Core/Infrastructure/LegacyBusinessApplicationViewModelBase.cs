@@ -19,10 +19,7 @@ namespace Daltetec.Framework.Client.Core.Infrastructure
         protected LegacyBusinessApplicationViewModelBase(IServiceLocator serviceLocator, ILicensingCmc licensingCmc)
             : base(serviceLocator)
         {
-            LicensingCmc = licensingCmc;
         }
-
-        protected ILicensingCmc LicensingCmc { get; private set; }
 
         public DocumentPoco DocumentPoco
         {

@@ -47,8 +47,7 @@ namespace Daltetec.Framework.Client.Core.Infrastructure
 
     public enum DialogResult
     {
-        Ok,
-        Cancel
+        Ok
     }
 
     /// <summary>A view model that takes a parameter from whoever opens it.</summary>
