@@ -3,7 +3,6 @@ using System.Configuration;
 using System.Linq;
 using System.Windows.Forms;
 using DRAVABEX.Applications.KOrg.EMail;
-using DRAVABEX.Common.KOrg.TransferableObjectSystem;
 using DRAVABEX.TsenitNET;
 
 // Host.exe EMail <documentId>: the document container opens a document of the E-mail application.
@@ -20,7 +19,6 @@ static class StartEMail
             return 2;
         }
         string connectionString = ConfigurationManager.ConnectionStrings["DRAVABEX"].ConnectionString;
-        DatabaseStore.Instance.ConnectionString = connectionString;
         EMailProxy proxy = new EMailProxy { ConnectionString = connectionString };
         InitTsenitMessage message = new InitTsenitMessage { DocumentId = documentId };
         proxy.InitApp(message);

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using System.Configuration;
 using System.IO;
 using DRAVABEX.Applications.KOrg.EMail;
-using DRAVABEX.Common.KOrg.TransferableObjectSystem;
 
 // Host.exe ImportMails <mail file>…: the Outlook add-in loader's "import" command. Like the loader,
 // which saves the selected mails to temporary files that the application removes when done, it
@@ -17,7 +15,6 @@ static class StartImportMails
             Console.Error.WriteLine("usage: Host.exe ImportMails <mail file>…");
             return 2;
         }
-        DatabaseStore.Instance.ConnectionString = ConfigurationManager.ConnectionStrings["DRAVABEX"].ConnectionString;
         ArrayList mails = new ArrayList();
         foreach (string file in args)
         {

@@ -18,9 +18,6 @@ namespace Outlook
         /// <summary>The window was closed; the item then gets a new inspector.</summary>
         public bool Closed { get; private set; }
 
-        /// <summary>The window, once Activate showed it.</summary>
-        public Form Window { get { return _window; } }
-
         /// <summary>Shows the window and brings it to the front.</summary>
         public void Activate()
         {

@@ -68,7 +68,6 @@ namespace Outlook
         public string Body { get; private set; }
         public DateTime ReceivedTime { get { return Date("Received"); } }
         public DateTime SentOn { get { return Date("Date"); } }
-        public NameSpace Session { get { return new NameSpaceClass(); } }
 
         public Attachments Attachments
         {

@@ -37,18 +37,7 @@ namespace Syncfusion.Windows.Forms.Grid
 		public bool Handled { get; set; }
 	}
 
-	/// <summary>
-	/// Row and column as the grid counts them: the header row is 0, data rows begin at 1.
-	/// </summary>
 	public class GridCellClickEventArgs : EventArgs
 	{
-		public GridCellClickEventArgs(int rowIndex, int colIndex)
-		{
-			RowIndex = rowIndex;
-			ColIndex = colIndex;
-		}
-
-		public int RowIndex { get; private set; }
-		public int ColIndex { get; private set; }
 	}
 }

@@ -28,9 +28,6 @@ namespace Outlook {
 
         [DispId(57)]
         System.DateTime SentOn { get; }
-
-        [DispId(61451)]
-        NameSpace Session { [return: MarshalAs(UnmanagedType.Interface)] get; }
     }
 
     /// <summary>

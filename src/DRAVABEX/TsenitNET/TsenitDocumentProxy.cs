@@ -5,21 +5,18 @@ using System.Runtime.InteropServices;
 namespace DRAVABEX.TsenitNET
 {
 	/// <summary>
-	/// Base of a document application's proxy. The container creates the proxy, sets ConnectionString
-	/// (and Notifier), runs InitApp, shows PrimaryControl with its menu and calls Quit on close.
+	/// Base of a document application's proxy. The container creates the proxy, sets ConnectionString,
+	/// runs InitApp, shows PrimaryControl with its menu and calls Quit on close.
 	/// </summary>
 	public abstract class TsenitDocumentProxy
 	{
-		private Notifier _notifier;
-
 		/// <summary>Connection string of the product database, as the container gives it.</summary>
 		public string ConnectionString { get; set; }
 
-		/// <summary>The container's change notifier; the shared instance unless the container sets another.</summary>
+		/// <summary>The container's change notifier.</summary>
 		public Notifier Notifier
 		{
-			get { return _notifier ?? (_notifier = Notifier.GetInstance()); }
-			set { _notifier = value; }
+			get { return Notifier.GetInstance(); }
 		}
 
 		/// <summary>The message InitApp was started with.</summary>

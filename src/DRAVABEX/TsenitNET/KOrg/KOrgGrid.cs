@@ -38,7 +38,7 @@ namespace DRAVABEX.TsenitNET.KOrg
 			base.OnCellDoubleClick(e);
 			if (e.RowIndex >= 0)
 			{
-				DoubleClickInDataRow?.Invoke(this, new GridCellClickEventArgs(e.RowIndex + 1, e.ColumnIndex + 1));
+				DoubleClickInDataRow?.Invoke(this, new GridCellClickEventArgs());
 			}
 		}
 	}

@@ -62,7 +62,6 @@ namespace DRAVABEX.Common.KOrg.TransferableObjectSystem
 		/// </summary>
 		public override ObjectStoreResult QueryTransferableObjects(string type, ArrayList parameters)
 		{
-			CheckType(type);
 			List<TransferableObject> objects = new List<TransferableObject>();
 			string sql = "SELECT idEMail";
 			for (int i = 0; i < _columns.GetLength(0); i++)
@@ -77,7 +76,7 @@ namespace DRAVABEX.Common.KOrg.TransferableObjectSystem
 				{
 					while (reader.Read())
 					{
-						TransferableObject t = new TransferableObject(type);
+						TransferableObject t = new TransferableObject();
 						t["IdEMail"] = reader.GetInt32(0);
 						for (int i = 0; i < _columns.GetLength(0); i++)
 						{
@@ -96,7 +95,6 @@ namespace DRAVABEX.Common.KOrg.TransferableObjectSystem
 		/// </summary>
 		public bool WriteTransferableObject(SqlConnection connection, SqlTransaction transaction, TransferableObject t, bool insert, ref string errorText)
 		{
-			CheckType(t.Type);
 			SqlCommand command = new SqlCommand { Connection = connection, Transaction = transaction };
 			string columns = "", values = "", sets = "";
 			for (int i = 0; i < _columns.GetLength(0); i++)
@@ -141,14 +139,6 @@ namespace DRAVABEX.Common.KOrg.TransferableObjectSystem
 				return Convert.ToInt32(value);
 			}
 			return value;
-		}
-
-		private static void CheckType(string type)
-		{
-			if (type != "DRAVABEX_EMail")
-			{
-				throw new ArgumentException("Unbekannter Objekttyp " + type);
-			}
 		}
 	}
 }

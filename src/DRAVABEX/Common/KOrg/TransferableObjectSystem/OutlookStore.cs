@@ -30,10 +30,6 @@ namespace DRAVABEX.Common.KOrg.TransferableObjectSystem
 		/// </summary>
 		public override ObjectStoreResult QueryTransferableObjects(string type, ArrayList mails)
 		{
-			if (type != "DRAVABEX_EMail")
-			{
-				throw new ArgumentException("Unbekannter Objekttyp " + type);
-			}
 			List<TransferableObject> objects = new List<TransferableObject>();
 			foreach (object mail in mails)
 			{
@@ -44,7 +40,7 @@ namespace DRAVABEX.Common.KOrg.TransferableObjectSystem
 					GlobalLog.GetInstance().Warning("Not a mail: " + mail);
 					continue;
 				}
-				TransferableObject t = new TransferableObject(type);
+				TransferableObject t = new TransferableObject();
 				t["MailItem"] = mail;
 				t["ID"] = item.EntryID;
 				t["Sender"] = item.SenderEmailAddress;

@@ -4,20 +4,12 @@ using System.Collections.Generic;
 namespace DRAVABEX.Common.KOrg.TransferableObjectSystem
 {
 	/// <summary>
-	/// An object of a named type (e.g. "DRAVABEX_EMail") that the stores fetch and write: a set of
+	/// An object that the stores fetch and write (a "DRAVABEX_EMail": a mail): a set of
 	/// named properties.
 	/// </summary>
 	public class TransferableObject
 	{
-		public TransferableObject(string type)
-		{
-			Type = type;
-			Properties = new Dictionary<string, object>();
-		}
-
-		public string Type { get; private set; }
-
-		public Dictionary<string, object> Properties { get; private set; }
+		public Dictionary<string, object> Properties { get; } = new Dictionary<string, object>();
 
 		/// <summary>The property's value; null if it was never set.</summary>
 		public object this[string name]
