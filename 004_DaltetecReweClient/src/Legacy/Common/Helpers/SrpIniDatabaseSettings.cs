@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Basis.Tools;
 using Daltetec.Framework.Server.Core.Infrastructure.DataAccess;
 using Daltetec.Rewe.Shared.Legacy.Common;
+using Daltetec.Rewe.Client.Modules.Startup;
 
 namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
 {
@@ -13,7 +14,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
     public class SrpIniDatabaseSettings : Dictionary<string, object>, IDatabaseConfiguration
     {
 
-        private SrpConfiguration _Configuartion;
+        private LegacySrpConfiguration _Configuartion;
         private IniFileWrapper _InifileWrapper;
         private int _ConnectionTimeout = -1;
         private int _CommandTimeout = -1;
@@ -22,7 +23,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
 
         public SrpIniDatabaseSettings()
         {
-            _Configuartion = new SrpConfiguration();
+            _Configuartion = new LegacySrpConfiguration();
             _InifileWrapper = _Configuartion.DatenIni;
             // The value's text before the last backslash is the data source, and the rest is the
             // catalog. For example "SRV\SQL\Rewe" gives Data Source "SRV\SQL" and Initial Catalog
