@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DRAVABEX.Applications.KOrg.EMail;
 using DRAVABEX.Applications.KOrg.EMailAblage;
@@ -14,6 +13,7 @@ using DRAVABEX.TsenitNET.KOrg;
 using Interop.srvBS;
 using TsenitControl;
 using Xunit;
+using static EMailWorld;
 using FileAccess = DRAVABEX.Applications.KOrg.EMail.FileAccess;
 
 // 002, the "Liste der E-Mails": the container's filters, open, delete, properties, drag to an Akte and print,
@@ -99,32 +99,6 @@ public class EMailAblageTests : IClassFixture<SqlServerFixture>, IDisposable
     static void Command(EMailAblageProxy proxy, string text) =>
         proxy.PrimaryControl.GetMenu().MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Text == text).PerformClick();
 
-    /// <summary>Runs the action; each message box shown meanwhile is answered and its text returned; other windows go to onForm.</summary>
-    static List<string> Answer(DialogResult answer, Action action, Action<Form> onForm = null)
-    {
-        var texts = new List<string>();
-        var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
-        using (var timer = new Timer { Interval = 50 })
-        {
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(seen.Add).ToArray())
-                {
-                    if (form.GetType().Name != "MessageBoxForm")
-                    {
-                        onForm?.Invoke(form);
-                        continue;
-                    }
-                    texts.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
-                    form.DialogResult = answer;
-                }
-            };
-            timer.Start();
-            action();
-        }
-        return texts;
-    }
-
     [Fact]
     public void TheListShowsTheMailsOfTheContainersFiltersAndReloadsOnChange()
     {
@@ -160,15 +134,15 @@ public class EMailAblageTests : IClassFixture<SqlServerFixture>, IDisposable
         proxy.RefreshTree += (s, e) => treeRefreshed++;
 
         Select(proxy);
-        Assert.Equal(new[] { "Keine E-Mails zum löschen ausgewählt" }, Answer(DialogResult.OK, () => Command(proxy, "&Löschen")));
+        Assert.Equal(new[] { "Keine E-Mails zum löschen ausgewählt" }, WithWindows(() => Command(proxy, "&Löschen")));
         Select(proxy, "A");
         Assert.Equal(new[] { "Möchten Sie die ausgewählten E-Mails wirklich löschen? Auch in der Akte angelegte Verknüpfungen zu dieser E-Mail werden gelöscht." },
-            Answer(DialogResult.No, () => Command(proxy, "&Löschen")));
+            WithWindows(() => Command(proxy, "&Löschen"), answer: DialogResult.No));
         Assert.Equal(new[] { "A", "B" }, Subjects(proxy));
         Assert.Equal(0, treeRefreshed);
 
         Select(proxy, "A");
-        Answer(DialogResult.Yes, () => Command(proxy, "&Löschen"));
+        WithWindows(() => Command(proxy, "&Löschen"), answer: DialogResult.Yes);
 
         Assert.Equal(new[] { "B" }, Subjects(proxy));
         Assert.Equal(1, treeRefreshed);
@@ -187,10 +161,10 @@ public class EMailAblageTests : IClassFixture<SqlServerFixture>, IDisposable
         EMailAblageProxy proxy = Open();
 
         Select(proxy);
-        Assert.Equal(new[] { "Keine E-Mails zum anzeigen." }, Answer(DialogResult.OK, () => Command(proxy, "&Öffnen")));
+        Assert.Equal(new[] { "Keine E-Mails zum anzeigen." }, WithWindows(() => Command(proxy, "&Öffnen")));
         Select(proxy, "A", "B");
         Assert.Equal(new[] { "Die E-Mail kann nicht angezeigt werden:\n\nLesen aus dem Datenverzeichnis fehlgeschlagen." },
-            Answer(DialogResult.OK, () => Command(proxy, "&Öffnen")));
+            WithWindows(() => Command(proxy, "&Öffnen")));
     }
 
     [Fact]
@@ -202,9 +176,9 @@ public class EMailAblageTests : IClassFixture<SqlServerFixture>, IDisposable
         string keywords = null;
 
         Select(proxy);
-        Answer(DialogResult.OK, () => Command(proxy, "&Eigenschaften"), d => throw new InvalidOperationException("no dialog without a selection"));
+        WithWindows(() => Command(proxy, "&Eigenschaften"), d => throw new InvalidOperationException("no dialog without a selection"));
         Select(proxy, "A");
-        Answer(DialogResult.OK, () => Command(proxy, "&Eigenschaften"), d =>
+        WithWindows(() => Command(proxy, "&Eigenschaften"), d =>
         {
             keywords = d.Controls.Find("schlagwortBox", true).Single().Text;
             sql.Execute("UPDATE tEMail SET dcSubject = 'A geändert' WHERE idEMail = @a", "@a", a);
@@ -236,7 +210,7 @@ public class EMailAblageTests : IClassFixture<SqlServerFixture>, IDisposable
         Assert.Equal(new[] { a + ":" + docA, b + ":" + docB }, Rows("SELECT flEMail, flDocument FROM tEMailDocument ORDER BY flEMail"));
         Assert.Equal(new[] { docA + ":17:7:8", docB + ":18:7:8" }, Rows("SELECT idDocument, flPerson, flTimeSpan, flClerk FROM tDocument ORDER BY idDocument"));
 
-        var texts = Answer(DialogResult.OK, () => proxy.DropToAkteFailed(new Dictionary<int, string> { { docB, "B: gehört zu einer anderen Person" } }));
+        var texts = WithWindows(() => proxy.DropToAkteFailed(new Dictionary<int, string> { { docB, "B: gehört zu einer anderen Person" } }));
 
         Assert.Equal(new[] { "Das Verknüpfen des Dokuments ist fehlgeschlagen:\n\nB: gehört zu einer anderen Person\n" }, texts);
         Assert.Equal(new[] { a + ":" + docA }, Rows("SELECT flEMail, flDocument FROM tEMailDocument"));

@@ -125,9 +125,9 @@ sealed class EMailWorld : IDisposable
 
     /// <summary>
     /// Runs the action while a timer hands each window that opens to onForm, once; message boxes are
-    /// closed and their texts returned. A failure in onForm closes that window and is thrown after the action.
+    /// answered and their texts returned. A failure in onForm closes that window and is thrown after the action.
     /// </summary>
-    public static List<string> WithWindows(Action action, Action<Form> onForm = null)
+    public static List<string> WithWindows(Action action, Action<Form> onForm = null, DialogResult answer = DialogResult.OK)
     {
         var texts = new List<string>();
         var seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
@@ -143,7 +143,7 @@ sealed class EMailWorld : IDisposable
                     if (form.GetType().Name == "MessageBoxForm")
                     {
                         texts.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
-                        form.Close();
+                        form.DialogResult = answer;
                         continue;
                     }
                     // posted, not run in the tick: a dialog it opens then gets the ticks of its own loop

@@ -5,7 +5,7 @@ namespace DRAVABEX.TsenitNET
 {
 	/// <summary>
 	/// Base of a document's business layer: the product database under the container's connection
-	/// string, and the notifier that carries its changes to the views.
+	/// string (its changes reach the views through the shared Notifier).
 	/// </summary>
 	public class BusinessObject
 	{
@@ -13,11 +13,8 @@ namespace DRAVABEX.TsenitNET
 
 		public BusinessObject(Notifier notifier, string connectionString)
 		{
-			Notifier = notifier;
 			ConnectionString = connectionString;
 		}
-
-		public Notifier Notifier { get; private set; }
 
 		public string ConnectionString { get; private set; }
 
