@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using DevExpress.Utils.Win;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 
@@ -89,33 +88,6 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 		private void btnSicherung_Click(object sender, EventArgs e)
 		{
 			ChooseFolder(txtSicherung, "Sicherungsverzeichnis auswählen", "TransferSave");
-		}
-
-		private void checkedComboBoxEditKanzlei_Popup(object sender, EventArgs e)
-		{
-			if (sender is IPopupControl popUp)
-			{
-				var popUpWindow 	= popUp.PopupWindow;
-				var popContainer 	= popUpWindow.Controls.OfType<PopupContainerControl>().First();
-				var checkBoxList 	= popContainer.Controls.OfType<CheckedListBoxControl>().First();
-
-				checkBoxList.ItemCheck += CheckedListBox_ItemCheck;
-			}
-		}
-
-		/// <summary>
-		/// Checking an item unchecks every other checked item, so the list keeps at most one check.
-		/// </summary>
-		private void CheckedListBox_ItemCheck(object sender, DevExpress.XtraEditors.Controls.ItemCheckEventArgs e)
-		{
-			if (sender is CheckedListBoxControl checkedListBox && e.State == CheckState.Checked)
-			{
-				var lstNotChanged = checkedListBox.CheckedIndices.Cast<int>().Where(i => i != e.Index).Select(i => checkedListBox.Items[i]).ToList();
-				foreach (var item in lstNotChanged)
-				{
-					item.CheckState = CheckState.Unchecked;
-				}
-			}
 		}
 
 		private void InitializeComponent()
@@ -245,7 +217,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 			cbKanzlei.Name = "cbKanzlei";
 			cbKanzlei.Size = new System.Drawing.Size(250, 20);
 			cbKanzlei.TabIndex = 7;
-			cbKanzlei.Popup += checkedComboBoxEditKanzlei_Popup;
+			cbKanzlei.Popup += DetailMandantenImport.checkedComboBoxEditKanzlei_Popup;
 			// 
 			// chkPostbucheintrag
 			// 

@@ -161,7 +161,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 			if (browser.ShowDialog() == DialogResult.OK) { txtSicherung.Text = browser.SelectedPath; }
 		}
 		
-		private void checkedComboBoxEditKanzlei_Popup(object sender, EventArgs e)
+		internal static void checkedComboBoxEditKanzlei_Popup(object sender, EventArgs e)
 		{
 			if (sender is IPopupControl popUp)
 			{
@@ -177,7 +177,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 		/// Checking an item unchecks every other checked item, so the list keeps at most one check.
 		/// Unchecking an item changes nothing else.
 		/// </summary>
-		private void CheckedListBox_ItemCheck(object sender, DevExpress.XtraEditors.Controls.ItemCheckEventArgs e)
+		private static void CheckedListBox_ItemCheck(object sender, DevExpress.XtraEditors.Controls.ItemCheckEventArgs e)
 		{
 			if (sender is CheckedListBoxControl checkedListBox)
 			{

@@ -51,8 +51,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         private readonly ComboBoxEdit _owner;
         internal ComboBoxItemCollection(ComboBoxEdit owner) { _owner = owner; }
-        public int Count => _owner.Items.Count;
-        public object this[int index] => _owner.Items[index];
         public void Add(object item) { _owner.Items.Add(item); _owner.ShowValue(); }
         public void AddRange(object[] items) { _owner.Items.AddRange(items); _owner.ShowValue(); }
         public void Clear() => _owner.Items.Clear();

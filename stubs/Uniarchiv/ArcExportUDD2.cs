@@ -68,14 +68,11 @@ namespace Uniarchiv.UACommonUD.ArcExportUDD2
 
     public class ExportProgressArgs : EventArgs
     {
-        public int Percent { get; set; }
         public bool Cancel { get; set; }
     }
 
     public class DocExportExceptionOccursArgs : EventArgs
     {
-        public string ArchivID { get; set; }
-        public Exception Exception { get; set; }
         public bool Cancel { get; set; }
     }
 
@@ -117,12 +114,12 @@ namespace Uniarchiv.UACommonUD.ArcExportUDD2
                 catch (Exception ex)
                 {
                     docResult.ExportState = new ExportState { Result = ExportState.RESULT.Error, Message = ex.Message };
-                    var args = new DocExportExceptionOccursArgs { ArchivID = archivIds[i], Exception = ex, Cancel = true };
+                    var args = new DocExportExceptionOccursArgs { Cancel = true };
                     DocExportExceptionOccurs?.Invoke(this, args);
                     if (args.Cancel)
                         break;
                 }
-                var progress = new ExportProgressArgs { Percent = (i + 1) * 100 / archivIds.Length };
+                var progress = new ExportProgressArgs();
                 ProgressChanged?.Invoke(this, progress);
                 if (progress.Cancel)
                     break;

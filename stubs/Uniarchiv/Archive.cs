@@ -10,14 +10,7 @@ namespace Uniarchiv.Common
 {
     public class UserContext : IDisposable
     {
-        public UserContext(string user)
-        {
-            User = user;
-        }
-
-        public string User { get; }
         public int Mandant { get; set; }
-        public int Office { get; set; }
 
         public void Dispose()
         {

@@ -27,7 +27,7 @@ namespace Uniarchiv
                 message = "Der Benutzer " + user + " ist im SBA nicht angelegt.";
                 return false;
             }
-            UserContext = new UserContext(user);
+            UserContext = new UserContext();
             SuccessfullRegistered = true;
             return true;
         }
@@ -35,7 +35,6 @@ namespace Uniarchiv
         public void SetMandant(int mandant, int office, int jahr, int periode)
         {
             UserContext.Mandant = mandant;
-            UserContext.Office = office;
         }
 
         public void Logout()

@@ -18,13 +18,9 @@ namespace Dorrinex.Framework.Base
     {
         public ProfileContext(ProfileType type, ModuleNumber module, string name)
         {
-            Type = type;
-            Module = module;
             Name = name;
         }
 
-        public ProfileType Type { get; }
-        public ModuleNumber Module { get; }
         public string Name { get; }
     }
 
