@@ -1,9 +1,8 @@
 // Stand-in for the srvBS COM server's BSTools class (Interop.srvBS): the DRAVABEX ini file
 // (appSettings "DravabexIni"), reading its entries, and the numbered paths of its section [Pfade]
 // ("35=<mail data directory, ending with a separator>").
-using System;
 using System.Configuration;
-using System.IO;
+using Daltetec.Rewe.Shared.Legacy.Common;
 
 namespace Interop.srvBS
 {
@@ -24,19 +23,7 @@ namespace Interop.srvBS
         /// <summary>The entry's value in the section of the ini file, empty when it is missing.</summary>
         public string BS_gsLeseIniDatei(ref string datei, ref string sektion, ref string eintrag)
         {
-            if (!File.Exists(datei))
-                return string.Empty;
-            var inSection = false;
-            foreach (var raw in File.ReadAllLines(datei))
-            {
-                var line = raw.Trim();
-                if (line.StartsWith("[") && line.EndsWith("]"))
-                    inSection = string.Equals(line.Substring(1, line.Length - 2).Trim(), sektion, StringComparison.OrdinalIgnoreCase);
-                else if (inSection && line.IndexOf('=') > 0 &&
-                         string.Equals(line.Substring(0, line.IndexOf('=')).Trim(), eintrag, StringComparison.OrdinalIgnoreCase))
-                    return line.Substring(line.IndexOf('=') + 1).Trim();
-            }
-            return string.Empty;
+            return new IniFileWrapper(datei).GetIniValue(sektion, eintrag) ?? string.Empty;
         }
     }
 }
