@@ -234,7 +234,7 @@ public class AutoAufgabenScreenTests : AutoAufgabenData
     [Fact]
     public void DeleteAsksAndRemovesTheTask()
     {
-        Save(Enums.AufgabenArt.BuchungenAusAOC, "", 101);
+        int id = Save(Enums.AufgabenArt.BuchungenAusAOC, "", 101);
         Open(Enums.AufgabenArt.BuchungenAusAOC);
 
         Assert.Equal("Soll die Aufgabe wirklich gelöscht werden?", Assert.Single(Dialogs(() => Click("barButtonLoeschen"), DialogResult.No)));
@@ -243,6 +243,7 @@ public class AutoAufgabenScreenTests : AutoAufgabenData
 
         Assert.Equal(0, Aufgaben.RowCount);
         Assert.Equal(0, Count("SELECT COUNT(*) FROM tAutoAufgabe"));
+        Assert.Equal(0, Count("SELECT COUNT(*) FROM tAutoAufgabeMandant WHERE flAutoAufgabeId = " + id));
         Assert.False(Field<BarButtonItem>(control, "barButtonLoeschen").Enabled);
         Assert.Equal("Es ist keine Aufgabe vorhanden, die gelöscht werden kann.", Assert.Single(Dialogs(() => control.GetType()
             .GetMethod("barButtonLoeschen_ItemClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, null }))));

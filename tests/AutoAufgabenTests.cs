@@ -229,19 +229,6 @@ public class AutoAufgabenTests : AutoAufgabenData
     }
 
     [Fact]
-    public void DeleteRemovesTheTaskAndItsClients()
-    {
-        int id = Save(Enums.AufgabenArt.BuchungenAusAOC, "", 101);
-        var bo = Bo(Enums.AufgabenArt.BuchungenAusAOC);
-
-        bo.DeleteAufgabe(bo.Aufgaben.Single());
-
-        bo.Refresh();
-        Assert.Empty(bo.Aufgaben);
-        Assert.Equal(0, Convert.ToInt32(Sql.Scalar("SELECT COUNT(*) FROM tAutoAufgabeMandant WHERE flAutoAufgabeId = @i", "@i", id)));
-    }
-
-    [Fact]
     public void AClientOfAnotherTaskIsNotSelectable()
     {
         int eine = Save(Enums.AufgabenArt.BuchungenAusAOC, "", 101);
