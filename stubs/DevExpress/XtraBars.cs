@@ -96,7 +96,7 @@ namespace DevExpress.XtraBars
 
         public void PerformClick()
         {
-            if (_enabled) ItemClick?.Invoke(this, new ItemClickEventArgs(this));
+            if (_enabled) ItemClick?.Invoke(this, new ItemClickEventArgs());
         }
 
         internal ToolStripItem CreateLink(BarManager manager, bool inMenu)
@@ -122,11 +122,7 @@ namespace DevExpress.XtraBars
 
     public class BarButtonItem : BarItem { }
 
-    public class ItemClickEventArgs : EventArgs
-    {
-        public ItemClickEventArgs(BarItem item) { Item = item; }
-        public BarItem Item { get; }
-    }
+    public class ItemClickEventArgs : EventArgs { }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 

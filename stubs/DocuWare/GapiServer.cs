@@ -50,23 +50,23 @@ namespace DocuWare.Gapi
 
     public class GapiSession
     {
+        private readonly string _archive;
+        private bool _open = true;
+
         internal GapiSession(string archive)
         {
-            Archive = archive;
+            _archive = archive;
         }
-
-        public string Archive { get; }
-        public bool IsOpen { get; private set; } = true;
 
         public void Logout()
         {
-            IsOpen = false;
+            _open = false;
         }
 
         /// <summary>The database name of a field by its display name (or its SBA name), null when the archive lacks it.</summary>
         public string GetFieldDbName(string name, bool sbaName)
         {
-            var field = GapiServer.LoadArchive(Archive).Elements("Feld").FirstOrDefault(f => (string)f.Attribute(sbaName ? "SbaName" : "Name") == name);
+            var field = GapiServer.LoadArchive(_archive).Elements("Feld").FirstOrDefault(f => (string)f.Attribute(sbaName ? "SbaName" : "Name") == name);
             return (string)field?.Attribute("DBName");
         }
 
@@ -76,10 +76,10 @@ namespace DocuWare.Gapi
         /// </summary>
         public DataTable Search(IDictionary<string, string> values, bool partial)
         {
-            if (!IsOpen)
+            if (!_open)
                 throw new GapiException("Nicht angemeldet.");
-            var archive = GapiServer.LoadArchive(Archive);
-            var table = new DataTable(Archive);
+            var archive = GapiServer.LoadArchive(_archive);
+            var table = new DataTable(_archive);
             table.Columns.Add("DWDOCID", typeof(int));
             foreach (var field in archive.Elements("Feld"))
                 table.Columns.Add((string)field.Attribute("DBName"));

@@ -26,7 +26,7 @@ namespace Dorrinex.Business.Global.DocuWare.Platform
             _suchWerte[feld] = wert;
         }
 
-        /// <summary>Throws when there is no archive, no login or a field is unknown.</summary>
+        /// <summary>Throws when there is no login or the archive is unknown; an unknown field matches nothing.</summary>
         public void Ausfuehren()
         {
             _ergebnis = _archiv.Session.Search(_suchWerte, _teilwortSuche);
