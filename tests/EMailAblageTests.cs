@@ -28,7 +28,6 @@ public class EMailAblageTests : IClassFixture<SqlServerFixture>, IDisposable
     public EMailAblageTests(SqlServerFixture sql)
     {
         this.sql = sql;
-        DatabaseStore.Instance.ConnectionString = sql.ConnectionString;
         dataDir = Path.Combine(Path.GetTempPath(), "emailablage-" + Guid.NewGuid().ToString("N")) + "/";
         Directory.CreateDirectory(dataDir);
         File.WriteAllText(new BSToolsClass().psDravabexIni, "[Pfade]\n35=" + dataDir + "\n");

@@ -23,7 +23,6 @@ sealed class EMailWorld : IDisposable
     public EMailWorld(string connectionString)
     {
         ConnectionString = connectionString;
-        DatabaseStore.Instance.ConnectionString = connectionString;
         _temp = Path.Combine(Path.GetTempPath(), "emailtest-" + Guid.NewGuid().ToString("N"));
         DataDir = Path.Combine(_temp, "data") + "/";
         Directory.CreateDirectory(DataDir);

@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data.SqlClient;
 
 namespace DRAVABEX.Applications.Global.Portal
@@ -37,11 +36,10 @@ namespace DRAVABEX.Applications.Global.Portal
 
         private static object Scalar(string sql, object value)
         {
-            using (var connection = new SqlConnection(ConfigurationManager.ConnectionStrings["DRAVABEX"].ConnectionString))
+            using (var connection = new DRAVABEX.Data.AkteDbBo().CreateSqlConnection())
             using (var command = new SqlCommand(sql, connection))
             {
                 command.Parameters.AddWithValue("@p", value);
-                connection.Open();
                 return command.ExecuteScalar();
             }
         }

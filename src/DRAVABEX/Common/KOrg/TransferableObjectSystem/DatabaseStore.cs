@@ -9,12 +9,11 @@ namespace DRAVABEX.Common.KOrg.TransferableObjectSystem
 {
 	/// <summary>
 	/// The product database as a store: objects of type "DRAVABEX_EMail" are the rows of tEMail.
-	/// Its connection string is the setting connectionStrings "DRAVABEX" unless ConnectionString is set.
+	/// Its connection string is the setting connectionStrings "DRAVABEX".
 	/// </summary>
 	public class DatabaseStore : ObjectStore
 	{
 		private static DatabaseStore _instance;
-		private string _connectionString;
 
 		/// <summary>Property of the object and its column in tEMail.</summary>
 		private static readonly string[,] _columns =
@@ -37,16 +36,10 @@ namespace DRAVABEX.Common.KOrg.TransferableObjectSystem
 			get { return GetInstance(); }
 		}
 
-		public string ConnectionString
-		{
-			get { return _connectionString ?? ConfigurationManager.ConnectionStrings["DRAVABEX"].ConnectionString; }
-			set { _connectionString = value; }
-		}
-
 		/// <summary>A new, open connection; the caller closes it.</summary>
 		public SqlConnection GetConnection()
 		{
-			SqlConnection connection = new SqlConnection(ConnectionString);
+			SqlConnection connection = new SqlConnection(ConfigurationManager.ConnectionStrings["DRAVABEX"].ConnectionString);
 			connection.Open();
 			return connection;
 		}
