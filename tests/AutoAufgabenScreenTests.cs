@@ -113,16 +113,18 @@ public class AutoAufgabenScreenTests : AutoAufgabenData
     }
 
     [Fact]
-    public void AtAClientItsOwnRowIsTakenAndLocked()
+    public void AtAClientItsOwnRowIsTakenLockedAndSavedWithANewTask()
     {
-        Save(Enums.AufgabenArt.BuchungenAusAOC, "", 101);
-
         Open(Enums.AufgabenArt.BuchungenAusAOC, "Mandant", 101);
 
-        Assert.Equal(1, Aufgaben.RowCount);
+        Assert.Equal(0, Aufgaben.RowCount);
         Assert.Equal(new[] { 0 }, Detail.GridViewMandanten.GetSelectedRows());
         Assert.False(Detail.GridControlMandanten.Enabled);
-        Assert.True(Field<BarButtonItem>(control, "barButtonNeu").Enabled);
+        Click("barButtonNeu");
+        Field<DateEdit>(Detail, "dtAb").EditValue = new DateTime(2030, 1, 1);
+        Field<ComboBoxEdit>(Detail, "cbRhythmus").EditValue = Enums.Rhythmus.Dauerhaft;
+        Assert.Empty(Dialogs(() => Click("barButtonSpeichern")));
+        Assert.Equal(1, Count("SELECT COUNT(*) FROM tAutoAufgabe a JOIN tAutoAufgabeMandant m ON m.flAutoAufgabeId = a.idAutoAufgabe WHERE m.flPsIdMandantKanzlei = 101"));
     }
 
     [Theory]
@@ -336,8 +338,13 @@ public class AutoAufgabenScreenTests : AutoAufgabenData
         hilfe.MenuItems[0].PerformClick();
         hilfe.MenuItems[1].PerformClick();
 
+        var links = Application.OpenForms.Cast<Form>().Where(f => f.Text == "Hilfe").Select(f => f.Controls.OfType<LinkLabel>().Single()).ToArray();
         Assert.Equal(new[] { "akte_stammdaten.xml#HID_AKTE_STAMMDATEN_AUTOMATISCHEAUFGABEN_EIGENSCHAFTEN", "akte_stammdaten.xml#HID_AKTE_STAMMDATEN_AUTOMATISCHEAUFGABEN_ARBEITSBEREICH" },
-            Application.OpenForms.Cast<Form>().Where(f => f.Text == "Hilfe").Select(f => f.Controls.OfType<LinkLabel>().Single().Text));
+            links.Select(l => l.Text));
+        // Mono cannot hand the address to the system: the window says so instead of ending the program.
+        var click = typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.StartsWith("akte_stammdaten.xml#HID_AKTE_STAMMDATEN_AUTOMATISCHEAUFGABEN_EIGENSCHAFTEN kann nicht geöffnet werden: ",
+            Assert.Single(Dialogs(() => click.Invoke(links[0], new object[] { new LinkLabelLinkClickedEventArgs(links[0].Links[0]) }))));
     }
 
     [Fact]

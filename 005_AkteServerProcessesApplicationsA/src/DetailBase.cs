@@ -98,10 +98,11 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 				cbMitarbeiter.EditValue = aufgabe?.Login;
 
 				// Clients of other tasks of this type are marked; the task's own clients are selected.
+				// A locked list (the Akte's own client or office) keeps its selection.
 				List<int> zugeordnet = aufgabe?.GetZugeordneteMandantIds() ?? new List<int>();
 				foreach (DataRow row in _bo.Mandanten.Rows)
 					row["zugeordnet"] = zugeordnet.Contains((int)row["PsId"]) ? "ja" : string.Empty;
-				if (SaveClientSelection)
+				if (SaveClientSelection && gridCtrlMandanten.Enabled)
 				{
 					List<int> ids = aufgabe?.GetMandantIds() ?? new List<int>();
 					foreach (int rowHandle in gridViewMandanten.GetSelectedRows())
