@@ -15,14 +15,22 @@ static class StartImportMails
             Console.Error.WriteLine("usage: Host.exe ImportMails <mail file>…");
             return 2;
         }
+        new EMailApplicationClass().ExecuteCommand(Constants.CommandImport, TemporaryCopies(args));
+        return 0;
+    }
+
+    /// <summary>
+    /// The mails as the loader hands them over: temporary copies of the files.
+    /// </summary>
+    internal static ArrayList TemporaryCopies(string[] files)
+    {
         ArrayList mails = new ArrayList();
-        foreach (string file in args)
+        foreach (string file in files)
         {
             string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".msg");
             File.Copy(file, copy);
             mails.Add(copy);
         }
-        new EMailApplicationClass().ExecuteCommand(Constants.CommandImport, mails);
-        return 0;
+        return mails;
     }
 }

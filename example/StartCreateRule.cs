@@ -1,0 +1,18 @@
+using System;
+using DRAVABEX.Applications.KOrg.EMail;
+
+// Host.exe CreateRule <mail file>…: the Outlook add-in loader's "create rule" command. It hands the
+// mails over as for ImportMails (temporary copies of the files) to the E-mail application.
+static class StartCreateRule
+{
+    public static int Run(string[] args)
+    {
+        if (args.Length == 0)
+        {
+            Console.Error.WriteLine("usage: Host.exe CreateRule <mail file>…");
+            return 2;
+        }
+        new EMailApplicationClass().ExecuteCommand(Constants.CommandCreateRule, StartImportMails.TemporaryCopies(args));
+        return 0;
+    }
+}
