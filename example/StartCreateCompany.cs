@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Daltetec.Framework.Shared.Core.AccessControl;
 using Daltetec.Framework.Shared.Core.SharedFunctions;
 using Daltetec.Rewe.Client.Modules.Startup;
@@ -21,7 +20,7 @@ static class StartCreateCompany
         ServiceLocatorContainer serviceLocator = new ServiceLocatorContainer();
         serviceLocator.RegisterInstance<ILicensingService>(new LicenseServer.LicensingService());
         serviceLocator.RegisterInstance<IAccessControlCmc>(new AccessControl(args.Length < 2 || args[1] != "denied"));
-        bool created = new CompanyMasterData(serviceLocator).CreateNew(templates, (List<ErrorResource> errors) =>
+        bool created = new CompanyMasterData(serviceLocator).CreateNew(templates, errors =>
         {
             foreach (ErrorResource error in errors)
             {
