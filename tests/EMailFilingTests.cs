@@ -28,12 +28,17 @@ public class EMailFilingTests : IClassFixture<SqlServerFixture>, IDisposable
     {
         w.FileMail(w.Mail("client@example.de", "Angebot", "Sehr geehrte Damen und Herren"), "E1", documentId: 500);
 
-        new EMailProxy { ConnectionString = w.ConnectionString }.InitApp(new InitTsenitMessage { DocumentId = 500 });
+        var proxy = new EMailProxy { ConnectionString = w.ConnectionString };
+        proxy.InitApp(new InitTsenitMessage { DocumentId = 500 });
 
         Form window = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Angebot - Nachricht");
         Assert.Contains("Von: client@example.de", window.Controls[0].Text);
         Assert.Contains("Sehr geehrte Damen und Herren", window.Controls[0].Text);
         window.Close();
+
+        // the business object's connection is free again for showing it once more
+        ((EMailBO)proxy.BusinessObject).ShowMail(500);
+        Application.OpenForms.Cast<Form>().Single(f => f.Text == "Angebot - Nachricht").Close();
     }
 
     [Fact]

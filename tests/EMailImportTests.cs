@@ -62,6 +62,21 @@ public class EMailImportTests : IClassFixture<SqlServerFixture>, IDisposable
     }
 
     [Fact]
+    public void NoKeywordStaysForTheNextMailThatTheListSelects()
+    {
+        string first = w.Mail("client@example.de", "Angebot", "A"), second = w.Mail("client@example.de", "Anfrage", "B");
+
+        Import(new EMailApplicationClass(), d =>
+        {
+            Get<RadioButton>(d, "radioUseNone").Checked = true;
+            Click(d, "buttonAccept");
+            Click(d, "buttonAccept");
+        }, first, second);
+
+        Assert.Equal("2|0", w.Row("SELECT COUNT(*), COUNT(NULLIF(dcKeywords, '')) FROM tEMail"));
+    }
+
+    [Fact]
     public void UnassignedOrDuplicateMailsAreListedAsErrorsAndAnUnknownExchangeUserGetsNoDialog()
     {
         var errors = new List<string>();

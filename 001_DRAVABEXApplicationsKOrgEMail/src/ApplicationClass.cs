@@ -118,10 +118,11 @@ namespace DRAVABEX.Applications.KOrg.EMail
 				// any database access.
 				return;
 			}
+			SqlConnection clerkIdentifierConnection = null;
 			try
 			{
 				
-				SqlConnection clerkIdentifierConnection = DRAVABEX.Common.KOrg.TransferableObjectSystem.DatabaseStore.GetInstance().GetConnection();
+				clerkIdentifierConnection = DRAVABEX.Common.KOrg.TransferableObjectSystem.DatabaseStore.GetInstance().GetConnection();
 				SqlCommand cmd = new SqlCommand();
 				cmd.Connection = clerkIdentifierConnection;
 				cmd.CommandType = CommandType.StoredProcedure;
@@ -149,6 +150,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 			{
 				// Only logged here; the zero clerk id then triggers the user message below.
 				DRAVABEX.Common.KOrg.TransferableObjectSystem.GlobalLog.GetInstance().Error("Retrieving the Exchangeuser failed: " + ex.ToString());
+				clerkIdentifierConnection?.Close();
 			}
 
 			// Check if the clerk-id was found
@@ -241,6 +243,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 			{
 				new System.Data.SqlClient.SqlDataAdapter(cmdRespFind).Fill(respCol);
 			}
+			cmdRespFind.Connection.Close();
 
 			//Evaluate Results
 			foreach (TransferableObject t in results)

@@ -40,38 +40,40 @@ namespace DRAVABEX.Applications.KOrg.EMail
 				";
             cmd.Parameters.Add("@documentId", System.Data.SqlDbType.Int).Value = documentId;
             Outlook.MailItem mailItem = null;
-            SqlDataReader reader = cmd.ExecuteReader();
-            // If a document is linked to several mails, only the first row returned is shown; the
-            // query sets no order.
-            if (reader != null && reader.Read())
+            using (SqlDataReader reader = cmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection))
             {
-                // Ordinals follow the SELECT order. A NULL in any of these columns makes the Get
-                // calls throw.
-                int eMailID = reader.GetInt32(0);
-                string entryID = reader.GetString(1);
-                int responsibleOffice = reader.GetInt32(2);
-                int associatedPerson = reader.GetInt32(3);
-                int year = reader.GetInt32(4);
-                EMailKeyBean key = new EMailKeyBean(eMailID, entryID, responsibleOffice, associatedPerson, year);
-                string errorString = string.Empty;
-                // GetOutlookItem copies the filed mail to a temporary file and opens it in
-                // Outlook.
-                if (key.GetOutlookItem(ref mailItem, ref errorString))
+                // If a document is linked to several mails, only the first row returned is shown; the
+                // query sets no order.
+                if (reader != null && reader.Read())
                 {
-                    // Brings the mail window to the front.
-                    mailItem.GetInspector.Activate();
+                    // Ordinals follow the SELECT order. A NULL in any of these columns makes the Get
+                    // calls throw.
+                    int eMailID = reader.GetInt32(0);
+                    string entryID = reader.GetString(1);
+                    int responsibleOffice = reader.GetInt32(2);
+                    int associatedPerson = reader.GetInt32(3);
+                    int year = reader.GetInt32(4);
+                    EMailKeyBean key = new EMailKeyBean(eMailID, entryID, responsibleOffice, associatedPerson, year);
+                    string errorString = string.Empty;
+                    // GetOutlookItem copies the filed mail to a temporary file and opens it in
+                    // Outlook.
+                    if (key.GetOutlookItem(ref mailItem, ref errorString))
+                    {
+                        // Brings the mail window to the front.
+                        mailItem.GetInspector.Activate();
+                    }
+                    else
+                    {
+                        System.Windows.Forms.MessageBox.Show("Die E-Mail kann nicht angezeigt werden:\n\n" + errorString,
+                            "E-Mail", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                    }
                 }
                 else
                 {
-                    System.Windows.Forms.MessageBox.Show("Die E-Mail kann nicht angezeigt werden:\n\n" + errorString,
-                        "E-Mail", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                    System.Windows.Forms.MessageBox.Show("Die E-Mail kann nicht angezeigt werden. Möglicherweise wurde sie " +
+                        "in der Zwischenzeit gelöscht.", "E-Mail", System.Windows.Forms.MessageBoxButtons.OK,
+                        System.Windows.Forms.MessageBoxIcon.Exclamation);
                 }
-            }
-            else
-            {
-                System.Windows.Forms.MessageBox.Show("Die E-Mail kann nicht angezeigt werden. Möglicherweise wurde sie " +
-                    "in der Zwischenzeit gelöscht.", "E-Mail", System.Windows.Forms.MessageBoxButtons.OK,
-                    System.Windows.Forms.MessageBoxIcon.Exclamation);
             }
         }
 

@@ -54,6 +54,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
             } catch (Exception e) {
                 GlobalLog.GetInstance().Error("Failed to write file <" + outName + ">: " + e.ToString());
                 errString = "Schreiben in das Datenverzeichnis fehlgeschlagen.";
+                InFile.Close();
                 return false;
             }
 
@@ -94,6 +95,8 @@ namespace DRAVABEX.Applications.KOrg.EMail
             } catch (Exception e) {
                 GlobalLog.GetInstance().Error("Failed writing to encryptionstream: " + e.ToString());
                 errString = "Die Verschlüsselung hat einen Fehler verursacht.";
+                OutFile.Close();
+                InFile.Close();
                 return false;
             }
 

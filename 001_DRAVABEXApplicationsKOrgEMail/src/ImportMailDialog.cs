@@ -323,6 +323,7 @@ namespace DRAVABEX.Applications.KOrg.EMail {
             this.mailListBox.Dock = System.Windows.Forms.DockStyle.Fill;
             this.mailListBox.Location = new System.Drawing.Point( 0, 0 );
             this.mailListBox.Name = "mailListBox";
+            this.mailListBox.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
             this.mailListBox.Size = new System.Drawing.Size( 368, 69 );
             this.mailListBox.TabIndex = 0;
             this.mailListBox.SelectedIndexChanged += new System.EventHandler( this.mailListBox_SelectedIndexChanged );
@@ -883,7 +884,7 @@ namespace DRAVABEX.Applications.KOrg.EMail {
                 }
                 // Schlagwort
                 if( radioUseNone.Checked || radioUseOwn.Checked ) {
-                    to[ "Keywords" ] = schlagwortBox.Text;
+                    to[ "Keywords" ] = radioUseNone.Checked ? string.Empty : schlagwortBox.Text;
                 } else {
                     to[ "Keywords" ] = to[ "Subject" ];
                 }
@@ -1077,9 +1078,10 @@ namespace DRAVABEX.Applications.KOrg.EMail {
                 partnerAuswahl.Clear();
                 return;
             }
+            SqlConnection conn = null;
             try {
                 GlobalLog.GetInstance().Info( "Quering Responsibles for Client" );
-                var conn = DatabaseStore.GetInstance().GetConnection();
+                conn = DatabaseStore.GetInstance().GetConnection();
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = conn;
                 cmd.CommandType = CommandType.StoredProcedure;
@@ -1105,6 +1107,7 @@ namespace DRAVABEX.Applications.KOrg.EMail {
                 } else kanzleiAuswahl.Clear();
             } catch( Exception ex ) {
                 GlobalLog.GetInstance().Warning( "Error making suggestion for client: " + ex.Message );
+                conn?.Close();
                 kanzleiAuswahl.Clear();
                 partnerAuswahl.Clear();
                 mitarbeiterAuswahl.Clear();
