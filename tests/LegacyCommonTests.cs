@@ -60,12 +60,14 @@ public class LegacyCommonTests : LegacyIniTests
         var instance = first.Instance;
         Assert.Same(instance, second.Instance);
         first.Dispose();
-        Assert.Same(instance, new SingleComInstance<Interop.srvBRGlobal.BRGlobalClassClass>().Instance);
-        second.Dispose();
-        second.Dispose();
+        first.Dispose();
         var third = new SingleComInstance<Interop.srvBRGlobal.BRGlobalClassClass>();
-        Assert.NotSame(instance, third.Instance);
+        Assert.Same(instance, third.Instance);
         third.Dispose();
+        second.Dispose();
+        var fourth = new SingleComInstance<Interop.srvBRGlobal.BRGlobalClassClass>();
+        Assert.NotSame(instance, fourth.Instance);
+        fourth.Dispose();
     }
 
     [Fact]

@@ -169,8 +169,8 @@ namespace Daltetec.Rewe.Client.Legacy.Common
             if (DocumentData == null)
             {
                 var srpService = ServiceLocator.GetInstance<LegacyRepository>();
-                // A company without a name is passed on as an empty string.
-                string mandant = ServiceLocator.GetInstance<INavigationCmc>().CurrentCompany.Name ?? String.Empty;
+                // No current company, or one without a name, is passed on as an empty string.
+                string mandant = ServiceLocator.GetInstance<INavigationCmc>().CurrentCompany?.Name ?? String.Empty;
                 string userLogin = ((IPrincipal)ServiceLocator.GetInstance<IPrincipalCmc>().CurrentPrincipal).Identity.Name;
 
 

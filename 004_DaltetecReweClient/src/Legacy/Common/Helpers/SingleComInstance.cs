@@ -15,6 +15,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
 		/// </summary>
 		protected static TSingleInstance _SingleInstanceClass;
 		private static int _ReferenceCounter;
+		private bool _Disposed;
 
         static SingleComInstance()
         {
@@ -31,8 +32,8 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
 		public SingleComInstance()
 		{
 			// The first wrapper creates the object and each wrapper adds one reference. Dispose
-			// releases the object when the count drops to zero, and calling Dispose twice
-			// decrements twice.
+			// releases the object when the count drops to zero; a second Dispose of the same
+			// wrapper does nothing.
 			if(_ReferenceCounter==0)
 			{
 				BuildUpStaticInstanceClass();
@@ -42,6 +43,11 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
 
 		public void Dispose()
 		{
+			if(_Disposed)
+			{
+				return;
+			}
+			_Disposed = true;
 			_ReferenceCounter--;
 			if(_ReferenceCounter<=0)
 			{

@@ -353,11 +353,11 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
                 }
                 catch (Exception exception)
                 {
-                    new ApplicationException($"Fehler beim Lesen des Keys {key} (Section {section}) in der IniDatei {iniFileWrapper.Filename}", exception);
+                    throw new ApplicationException($"Fehler beim Lesen des Keys {key} (Section {section}) in der IniDatei {iniFileWrapper.Filename}", exception);
                 }
             }
 
-            // Null when the key has no value and no default was given, or when reading failed.
+            // Null when the key has no value and no default was given.
             return property;
         }
 
