@@ -407,7 +407,7 @@ public class AutoAufgabenScreenTests : AutoAufgabenData
         Assert.Empty(Dialogs(() => Click("barButtonSpeichern")));
 
         Assert.Equal("2 Kanzlei Nord", kanzlei.Text);
-        Assert.Equal($" Sachgebiet=1 SachgebietBez=Allgemein WatchPath=\"{watch}\" ArchivClearDays=30 KanzleiAkteId=502 Postbucheintrag=0",
+        Assert.Equal($" Sachgebiet=1 SachgebietBez=\"Allgemein\" WatchPath=\"{watch}\" ArchivClearDays=30 KanzleiAkteId=502 Postbucheintrag=0",
             Sql.Scalar("SELECT ProcessParams FROM tAutoAufgabe WHERE idAutoAufgabe = " + id));
     }
 }

@@ -189,7 +189,7 @@ public class AutoAufgabenTests : AutoAufgabenData
 
         var geladen = (AufgabeDigitalbar)Bo(Enums.AufgabenArt.DateiImportAktenmanager).Aufgaben.Single();
         Assert.Equal(id, geladen.Id);
-        Assert.Equal(" Sachgebiet=1 SachgebietBez=Allgemein WatchPath=\"C:\\Im port\" ArchivPath=\"D:\\Sich erung\" ArchivClearDays=30 KanzleiAkteId=501 Postbucheintrag=1", geladen.SpecialProperties);
+        Assert.Equal(" Sachgebiet=1 SachgebietBez=\"Allgemein\" WatchPath=\"C:\\Im port\" ArchivPath=\"D:\\Sich erung\" ArchivClearDays=30 KanzleiAkteId=501 Postbucheintrag=1", geladen.SpecialProperties);
         Assert.Equal((1, "Allgemein", @"C:\Im port", @"D:\Sich erung", 30, "alle"),
             (geladen.SachgebietId, geladen.StandardSachgebiet, geladen.Ueberwacht, geladen.Sicherung, geladen.Tage, geladen.MandantKanzleiNrn));
         var importGeladen = (AufgabeMandantenImport)Bo(Enums.AufgabenArt.MandantenImport).Aufgaben.Single();
@@ -226,6 +226,8 @@ public class AutoAufgabenTests : AutoAufgabenData
         Assert.False(fremd.SetAuthentifizierung(out message));
         Assert.Equal("Der ausführende Mitarbeiter XYZ stimmt nicht mit dem angemeldeten Mitarbeiter 'ABC' überein.", message);
         Assert.Null(fremd.Crypted);
+        Assert.False(new AufgabeBuchungen().SetAuthentifizierung(out message));
+        Assert.Equal("Der ausführende Mitarbeiter  stimmt nicht mit dem angemeldeten Mitarbeiter 'ABC' überein.", message);
     }
 
     [Fact]

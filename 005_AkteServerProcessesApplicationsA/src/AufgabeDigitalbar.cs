@@ -88,7 +88,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
                 output = string.Format("{0} Sachgebiet={1}", output, sachgebietId.ToString());
             }
 
-            output = output + " SachgebietBez=" + sachgebiet;
+            output = output + " SachgebietBez=\"" + sachgebiet + "\"";
 
             if (!string.IsNullOrEmpty(watch))
             {
@@ -236,9 +236,9 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
         {
             errorMessage = null;
 
-            if (Daltetec.Rewe.Utils.UserDataStore.CurrentUserName.ToLowerInvariant() != this.Login.Kurzname.ToLowerInvariant())
+            if (Daltetec.Rewe.Utils.UserDataStore.CurrentUserName.ToLowerInvariant() != this.Login?.Kurzname.ToLowerInvariant())
             {
-                errorMessage = "Der ausführende Mitarbeiter " + this.Login.Kurzname + " stimmt nicht mit dem angemeldeten Mitarbeiter '" + Daltetec.Rewe.Utils.UserDataStore.CurrentUserName + "' überein.";
+                errorMessage = "Der ausführende Mitarbeiter " + this.Login?.Kurzname + " stimmt nicht mit dem angemeldeten Mitarbeiter '" + Daltetec.Rewe.Utils.UserDataStore.CurrentUserName + "' überein.";
                 return false;
             }
 

@@ -39,18 +39,16 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 		{
 			base.PopulateCtrl();
 
-			// The fields are cleared before the null check so that values from a previously shown
-			// task never remain.
+			// The fields are cleared first so that values from a previously shown task never
+			// remain; without a current task they stay empty.
 			txtUeberwacht.Text 	= string.Empty;
 			txtSicherung.Text  	= string.Empty;
 			txtTage.EditValue  	= null;
 
-			if (_bo.CurrentAufgabe == null) { return; }
-
 			// Splits the settings into tokens: either key="value" with spaces allowed inside the
 			// quotes, or any run without spaces. Example: WatchPath="C:\Im port"
 			// ArchivClearDays=30 gives WatchPath="C:\Im port" and ArchivClearDays=30.
-			var attributes	= System.Text.RegularExpressions.Regex.Matches(_bo.CurrentAufgabe.SpecialProperties, @"[^\s""]+=""[^""]*""|[^\s""]+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).ToArray();
+			var attributes	= System.Text.RegularExpressions.Regex.Matches(_bo.CurrentAufgabe?.SpecialProperties ?? string.Empty, @"[^\s""]+=""[^""]*""|[^\s""]+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).ToArray();
 			foreach (var attribute in attributes)
 			{
 				if (attribute.StartsWith("WatchPath="))

@@ -177,6 +177,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
             // This removes the previous detail and also labelInfo, the panel's only designer
             // child.
             panelControl1.Controls.Clear();
+            _detail?.Dispose();
             _bo.SetCurrentAufgabenArt((Enums.AufgabenArt)aufgabenartValue);
 
             // Types that allow a single task enable "Neu" only while the list is empty.
@@ -323,6 +324,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
             ProtokollSelect selectFrm = new ProtokollSelect();
             selectFrm.SetDataSource(protokolle);
             _ = selectFrm.ShowDialog();
+            selectFrm.Dispose();
         }
 
         private void barButtonSpeichern_ItemClick(object sender, ItemClickEventArgs e)
