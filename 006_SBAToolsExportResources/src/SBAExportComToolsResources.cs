@@ -140,9 +140,10 @@ namespace SBA.Tools.Export.Resources
             for (var i = 0; i < arcIds.Length; i++)
             {
                 // Replace removes "UA:" anywhere in the ID, e.g. "UA:123" becomes "123".
-                // Duplicates were removed before this, on the IDs as given.
                 arcIds[i] = arcIds[i].Replace("UA:", "");
             }
+            // Without prefixes "UA:123" and "123" are one document.
+            arcIds = arcIds.Distinct().ToArray();
 
             var runNativeFileConverter = true;
             Uniarchiv.UACommonUD.ArcExportUDD2.ArcExportUDSettings exp;
@@ -377,6 +378,7 @@ namespace SBA.Tools.Export.Resources
             {
                 System.Windows.Forms.Application.DoEvents();
             }
+            _frmProgressBar.Dispose();
 
             return _aktBelegAlsPdfResult;
         }
@@ -421,6 +423,7 @@ namespace SBA.Tools.Export.Resources
                         Uniarchiv.UACommonUD.ArcExportUDD2.ExportState.RESULT.Error,
                     Message = error
                 };
+                _exportResult.DocsExportResult = new Uniarchiv.UACommonUD.ArcExportUDD2.ExpDocResult[0];
                 return;
             }
 
