@@ -132,6 +132,9 @@ public class SbaConnectorTests : IDisposable
             Messages(() => viewer = Show(new ConnectorDw(), "BC-0001", 6)));
         Assert.Null(Find<WebView2>(form).Source);
         viewer.Dispose();
+        var archive = new DwArchive();
+        Assert.True(archive.Login(new RecordInfo { User = "meier", ClientNo = 6 }, true));
+        Assert.Equal(-1, archive.SucheDocId("BC-0001", true));
     }
 
     [Fact]
@@ -146,6 +149,8 @@ public class SbaConnectorTests : IDisposable
         File.Delete(Path.Combine(work, "Assemblies", "DocuWare.Gapi.dll"));
         Assert.Equal(new[] { "DocuWare ist nicht installiert." }, Messages(() => viewer = Show(new ConnectorDw(), guid)));
         Assert.False(viewer.IsStarted);
+        Directory.Delete(Path.Combine(work, "Assemblies"));
+        Assert.Equal(new[] { "DocuWare ist nicht installiert." }, Messages(() => viewer = Show(new ConnectorDw(), guid)));
         Assert.Null(Find<WebView2>(form));
     }
 

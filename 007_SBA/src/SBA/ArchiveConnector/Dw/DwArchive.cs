@@ -129,12 +129,12 @@ namespace SBA.ArchiveConnector.Dw
 
 
         /// <summary>
-        /// Returns the DWDOCID of the first hit, or -1 for a null or empty key, a search that
-        /// throws, or no hits.
+        /// Returns the DWDOCID of the first hit, or -1 for a null or empty key, a missing
+        /// per-client archive, a search that throws, or no hits.
         /// </summary>
         public int SucheDocId(string documentKey, bool inMandantenArchiv)
         {
-            if (String.IsNullOrEmpty(documentKey))
+            if (String.IsNullOrEmpty(documentKey) || (inMandantenArchiv && _ArchivMandant == null))
             {
                 return -1;
             }
@@ -207,7 +207,8 @@ namespace SBA.ArchiveConnector.Dw
         /// </summary>
         public bool DocuwareInstalliert()
         {
-            if (System.IO.Directory.GetFiles(System.IO.Directory.GetCurrentDirectory() + @"\Assemblies", "DocuWare*.dll").Length == 0)
+            if (!System.IO.Directory.Exists(System.IO.Directory.GetCurrentDirectory() + @"\Assemblies")
+                || System.IO.Directory.GetFiles(System.IO.Directory.GetCurrentDirectory() + @"\Assemblies", "DocuWare*.dll").Length == 0)
             {
                 return false;
             }

@@ -36,7 +36,10 @@ namespace SBA.ArchiveConnector.Dw
         {
             if (disposing)
             {
-                DetachCoreEventHandlers();
+                if (webView.CoreWebView2 != null)
+                {
+                    DetachCoreEventHandlers();
+                }
                 DetachControlEventHandlers();
                 webView.Dispose();
             }
@@ -107,6 +110,8 @@ namespace SBA.ArchiveConnector.Dw
             if (webView.CoreWebView2 == null)
             {
                 toolStripStatusLabel1.Text = "Navigieren nicht möglich, da webView.CoreWebView2 nicht initialisiert wurde";
+                // Nothing was loaded, so a repeated request for this address tries again.
+                _UrlString = null;
                 return;
             }
 
@@ -133,11 +138,18 @@ namespace SBA.ArchiveConnector.Dw
             // of this control.
             defaultDirectory = System.IO.Path.Combine(defaultDirectory, "DORRINEX", "WebView");
 
-            var env = await Microsoft.Web.WebView2.Core.CoreWebView2Environment.CreateAsync(null, defaultDirectory);
+            try
+            {
+                var env = await Microsoft.Web.WebView2.Core.CoreWebView2Environment.CreateAsync(null, defaultDirectory);
 
-            await webView.EnsureCoreWebView2Async(env);
-            // Appended so pages can tell they run inside WebView2.
-            webView.CoreWebView2.Settings.UserAgent += ";WebView2";
+                await webView.EnsureCoreWebView2Async(env);
+                // Appended so pages can tell they run inside WebView2.
+                webView.CoreWebView2.Settings.UserAgent += ";WebView2";
+            }
+            catch (Exception ex)
+            {
+                toolStripStatusLabel1.Text = "WebView2 konnte nicht initialisiert werden: " + ex.Message;
+            }
         }
 
         private void AttachControlEventHandlers()

@@ -460,7 +460,7 @@ namespace Dorrinex.Business.Global.DocuWare.SbaImport
                     foreach(XmlNode heftungNode in heftungNodes)
                     {
                         SbaHeftung heftung = new SbaHeftung(heftungNode, xmlDocument, sbaDatenübernahme, readBarcode);
-                        HeftId = heftung.HeftID ?? heftung.HeftID;
+                        HeftId = heftung.HeftID ?? HeftId;
                         Barcode = heftung.Barcode ?? Barcode;
                         Heftungen.Add(heftung);
                         if(heftung.HasVolltextDateien)
