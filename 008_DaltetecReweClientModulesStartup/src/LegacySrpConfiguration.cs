@@ -622,7 +622,7 @@ namespace Daltetec.Rewe.Client.Modules.Startup
                 }
                 catch (Exception reason)
                 {
-                    new ApplicationException(string.Format("Fehler beim Lesen des Keys {0} (Section {1}) in der IniDatei {2}", key, section, iniFileWrapper.Filename), reason);
+                    throw new ApplicationException(string.Format("Fehler beim Lesen des Keys {0} (Section {1}) in der IniDatei {2}", key, section, iniFileWrapper.Filename), reason);
                 }
             }
 
