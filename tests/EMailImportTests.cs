@@ -127,13 +127,20 @@ public class EMailImportTests : IClassFixture<SqlServerFixture>, IDisposable
             kept = list.Items.Count;
             office = ((TransferableObject)list.Items[0])["ResponsibleOffice"];
             Assert.Equal("", Get<ObjectSelection>(d, "kanzleiAuswahl").ChosenID);
-            d.Close();
+            // the kept mail is filed once more, for 2023
+            Get<CheckBox>(d, "checkBoxCreatePostbuchentry").Checked = false;
+            Get<ObjectSelection>(d, "personAuswahl").Text = "Müller";
+            Get<RadioButton>(d, "radioUseSpecifiedYear").Checked = true;
+            Get<NumericUpDown>(d, "yearUpdown").Value = 2023;
+            Click(d, "buttonAccept");
+            if (!d.IsDisposed) d.Close();
         });
 
         Assert.Contains("Mandant: 17", entry);
         Assert.Equal(1, kept);
         Assert.Null(office);
-        Assert.Equal(1, Convert.ToInt32(w.Scalar("SELECT COUNT(*) FROM tEMail")));
+        Assert.Equal(2, Convert.ToInt32(w.Scalar("SELECT COUNT(*) FROM tEMail")));
+        Assert.EndsWith("Text", w.Filed("17/2023/3_17_2023_" + w.Scalar("SELECT dcEntryID FROM tEMail WHERE dlYear = 2023")));
         Assert.Equal(w.Scalar("SELECT idDocumentTemplate FROM tDocumentTemplate"), w.Scalar("SELECT flDocumentTemplate FROM tPostbuch"));
         Assert.Equal("True|1|17|8|3|2024|Angebot|8", w.Row(@"SELECT dlInbound, dlClientType, flClient, flResponsibleClerk, flResponsibleOffice,
             dlAssessmentYear, dcMemo, flRecordingClerk FROM tPostbuch"));
@@ -143,20 +150,28 @@ public class EMailImportTests : IClassFixture<SqlServerFixture>, IDisposable
     public void ReassigningAFiledMailUpdatesItsRowAndMovesItsFile()
     {
         EMailKeyBean key = w.FileMail(w.Mail("client@example.de", "Angebot", "Text"), "E9", documentId: 600);
+        EMailKeyBean again = w.FileMail(w.Mail("client@example.de", "Angebot", "Text 2023"), "E9", documentId: 601, year: 2023);
         string[] shown = null;
 
-        WithWindows(() => new ApplicationClass().UpdateMails(new List<EMailKeyBean> { key }, 8), d =>
+        WithWindows(() => new ApplicationClass().UpdateMails(new List<EMailKeyBean> { key, again }, 8), d =>
         {
             shown = new[] { Get<Button>(d, "buttonAccept").Text, Get<Button>(d, "buttonAcceptAndKeep").Visible.ToString(),
                 Get<ObjectSelection>(d, "kanzleiAuswahl").ChosenID, Get<TextBox>(d, "schlagwortBox").Text };
             Get<ObjectSelection>(d, "kanzleiAuswahl").Text = "400";
             Click(d, "buttonAccept");
+            // the same mail, filed for 2023, goes to the clerk MM
+            Get<ComboBox>(d, "personTypAuswahl").SelectedItem = "Mitarbeiter";
+            Get<ObjectSelection>(d, "personAuswahl").Text = "MM";
+            Click(d, "buttonAccept");
+            if (!d.IsDisposed) d.Close();
         });
 
         Assert.Equal(new[] { "OK", "False", "3", "Angebot" }, shown);
         Assert.Equal(4, Convert.ToInt32(w.Scalar("SELECT flResponsibleOffice FROM tEMail WHERE idEMail = @id", ("@id", key.EMailID))));
         Assert.False(File.Exists(Path.Combine(w.DataDir, "17", "2024", "3_17_2024_E9")));
         Assert.EndsWith("Text", w.Filed("17/2024/4_17_2024_E9"));
+        Assert.Equal("8|Mitarbeiter", w.Row("SELECT flAssociatedPerson, dcAssociatedPersonType FROM tEMail WHERE idEMail = @id", ("@id", again.EMailID)));
+        Assert.EndsWith("Text 2023", w.Filed("8/2023/3_8_2023_E9"));
     }
 
     [Fact]

@@ -336,9 +336,10 @@ namespace DRAVABEX.Applications.KOrg.EMail
 				// Match and set filename if found one
 				foreach (EMailKeyBean key in mailIds)
 				{
-					// Matched by Outlook entry id. OriginalFilename is the file's current location
-					// under its stored assignment, and SaveMails moves the file from there.
-					if (key.EntryID == t.GetPropertyString("ID"))
+					// Matched by the mail's id: a mail filed twice shares its Outlook entry id.
+					// OriginalFilename is the file's current location under its stored assignment,
+					// and SaveMails moves the file from there.
+					if (key.EMailID == (int)t["IdEMail"])
 					{
 						string keyFile = "";
 						// If the storage path cannot be resolved, OriginalFilename stays unset and
@@ -547,7 +548,8 @@ namespace DRAVABEX.Applications.KOrg.EMail
 							{
 								throw new Exception("E-Mail-Verschlüsselung fehlgeschlagen");
 							}
-							if (!DRAVABEX.Applications.KOrg.EMail.FileAccess.SaveFile(filename, temppath, true, ref outputText))
+							// A kept mail keeps its file for the next filing.
+							if (!DRAVABEX.Applications.KOrg.EMail.FileAccess.SaveFile(filename, temppath, !keepMails, ref outputText))
 							{
 								throw new Exception(outputText);
 							}

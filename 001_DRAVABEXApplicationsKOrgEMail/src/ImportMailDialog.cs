@@ -1123,6 +1123,7 @@ namespace DRAVABEX.Applications.KOrg.EMail {
                     to[ "ResponsibleOffice" ] = kanzleiAuswahl.ChosenID;
                 } else if( sender == personAuswahl ) {
                     to[ "AssociatedPerson" ] = personAuswahl.ChosenID;
+                    to[ "AssociatedPersonType" ] = this.personTypAuswahl.SelectedItem.ToString();
                 } else if( sender == partnerAuswahl ) {
                     // A partner that is not a valid choice is stored as "0" rather than as the raw
                     // text.
