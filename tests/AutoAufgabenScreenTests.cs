@@ -127,6 +127,16 @@ public class AutoAufgabenScreenTests : AutoAufgabenData
         Assert.Equal(1, Count("SELECT COUNT(*) FROM tAutoAufgabe a JOIN tAutoAufgabeMandant m ON m.flAutoAufgabeId = a.idAutoAufgabe WHERE m.flPsIdMandantKanzlei = 101"));
     }
 
+    [Fact]
+    public void AtAClientATaskSharedWithOthersIsShownLocked()
+    {
+        Save(Enums.AufgabenArt.BuchungenAusAOC, "", 101, 102);
+
+        Assert.StartsWith("Für den Mandanten \"10001\" wurde bereits", Assert.Single(Open(Enums.AufgabenArt.BuchungenAusAOC, "Mandant", 101)));
+
+        Assert.False(Detail.Enabled);
+    }
+
     [Theory]
     [InlineData(DialogResult.Cancel, 0, 2)]
     [InlineData(DialogResult.No, 1, 2)]
@@ -145,6 +155,20 @@ public class AutoAufgabenScreenTests : AutoAufgabenData
         Assert.Equal(new[] { row }, Aufgaben.GetSelectedRows());
         Assert.Equal(savedCount, Count("SELECT RhythmusCount FROM tAutoAufgabe WHERE idAutoAufgabe = " + erste));
         Assert.Equal(answer == DialogResult.Cancel ? "9" : "2", Field<TextEdit>(Detail, "txtRhythmus").Text);
+    }
+
+    [Fact]
+    public void ANewTasksInputIsAskedAboutWhenTheFormerRowIsChosenAgain()
+    {
+        Save(Enums.AufgabenArt.SmartConnectSync, "", 101);
+        Open(Enums.AufgabenArt.SmartConnectSync);
+        Click("barButtonNeu");
+        Field<TextEdit>(Detail, "txtRhythmus").Text = "9";
+
+        var texts = Dialogs(() => Aufgaben.FocusedRowHandle = 0, DialogResult.Cancel);
+
+        Assert.Equal("Möchten Sie die Änderungen speichern?", Assert.Single(texts));
+        Assert.Equal("9", Field<TextEdit>(Detail, "txtRhythmus").Text);
     }
 
     [Fact]

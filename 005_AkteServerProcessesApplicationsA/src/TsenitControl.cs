@@ -262,7 +262,8 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
             }
 
             // For Mandant and Kanzlei the client list is fixed to its first row and locked. If the
-            // client already has a job, new, save and delete are switched off.
+            // client already has a job, new, save and delete are switched off and the panel is
+            // locked, so the save prompt cannot store the shared task with this client alone.
             if (_bo.Location == DRAVABEX.TsenitNET.Location.Mandant || _bo.Location == DRAVABEX.TsenitNET.Location.Kanzlei)
             {
                 if (_bo.MandantAlreadyInJob)
@@ -270,6 +271,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
                     barButtonNeu.Enabled = false;
                     barButtonSpeichern.Enabled = false;
                     barButtonLoeschen.Enabled = false;
+                    _detail.Enabled = false;
                 }
 
                 if (_detail.GridViewMandanten.RowCount > 0)
@@ -463,6 +465,8 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
                 gridViewAufgaben.FocusedRowHandle = -1;
                 gridViewAufgaben.UnselectRow(selectedRows[0]);
             }
+            // No row is shown now, so choosing the former row again asks about the new task.
+            _selectedRowGridViewAufgaben = -1;
             _detail.PopulateCtrl();
             _bo.CurrentAufgabe = null;
         }
