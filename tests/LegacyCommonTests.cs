@@ -81,8 +81,8 @@ public class LegacyCommonTests : LegacyIniTests
             (UpdateInformation.StammdatBereit, UpdateInformation.UpdateAvailable, UpdateInformation.DVDAvailable, UpdateInformation.DVDAvailableOnline));
 
         var ini = Path.GetTempFileName();
-        File.WriteAllText(ini, "[Patches]\r\n1=x\r\n[Updates]\r\n1=Patch A\r\n=ohne Schluessel\r\n\r\n2=Patch B=neu\r\n[Other]\r\n3=y\r\n");
-        Assert.Equal(new[] { "Patch A", "Patch B=neu" }, UpdateInformation.GetUpdates(ini, "updates"));
+        File.WriteAllText(ini, "[Patches]\r\nHinweis=Updates folgen\r\n1=x\r\n[Updates]\r\n1=Patch [A]\r\n=ohne Schluessel\r\n\r\n2=Patch B=neu\r\n[Other]\r\n3=y\r\n");
+        Assert.Equal(new[] { "Patch [A]", "Patch B=neu" }, UpdateInformation.GetUpdates(ini, "updates"));
         File.Delete(ini);
         Assert.Throws<FileNotFoundException>(() => UpdateInformation.GetUpdates(ini, "Updates"));
     }

@@ -72,6 +72,10 @@ public class LegacyConfigurationTests : LegacyIniTests
         Assert.Equal(("SRV", "Yes", 30, 180), (s.DataSource, s["Trusted_Connection"], s.CommandTimeout, s.DbLockTimeout));
         Assert.False(s.ContainsKey("Uid"));
         Assert.Throws<ApplicationException>(() => s.ConnectionTimeout);
+        Assert.Throws<ApplicationException>(() => s.ConnectionTimeout);
+
+        WriteInis("[DATEN]\r\nTrustedConnection=1\r\n");
+        Assert.Null(new SrpIniDatabaseSettings().DataSource);
 
         WriteInis("[RELATIV]\r\nDatabase=Rewe\r\n");
         Assert.Throws<ArgumentOutOfRangeException>(() => new SrpIniDatabaseSettings());

@@ -30,8 +30,8 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
             // "Rewe". A value without any backslash makes Substring throw
             // ArgumentOutOfRangeException.
             var instance = _InifileWrapper.GetIniValue("Relativ", "Database");
-            // An empty value leaves the dictionary, DataSource and ProviderVersion unset.
-            if (instance.Length > 0)
+            // A missing or empty value leaves the dictionary, DataSource and ProviderVersion unset.
+            if (!string.IsNullOrEmpty(instance))
             {
                 DataSource = instance.Substring(0, instance.LastIndexOf("\\"));
                 var initialCatalog = instance.Substring(instance.LastIndexOf("\\") + 1);
@@ -68,6 +68,8 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
                     var connTimeout = ReadValueFromIniFileWrapper(_InifileWrapper, "Daten", "ConnectionTimeout", "10");
                     if ( !Int32.TryParse(connTimeout, out _ConnectionTimeout))
                     {
+                        // Read again next time, so a wrong value never passes as 0.
+                        _ConnectionTimeout = -1;
                         throw new ApplicationException($"Fehler beim Lesen dese Datenbank connectionTimeouts ({connTimeout}). Bitte korrigieren Sie die Einstellungen.");
                     }
                     _ConnectionTimeout = Math.Max(10, _ConnectionTimeout);
@@ -87,6 +89,8 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
                     var commandTimeout = ReadValueFromIniFileWrapper(_InifileWrapper, "Daten", "CommandTimeout", "30");
                     if (!int.TryParse(commandTimeout, out _CommandTimeout))
                     {
+                        // Read again next time, so a wrong value never passes as 0.
+                        _CommandTimeout = -1;
                         throw new ApplicationException($"Fehler beim Lesen des Datenbank CommandTimeouts ({commandTimeout}). Bitte korrigieren Sie die Einstellungen.");
                     }
                     _CommandTimeout = Math.Max(30, _CommandTimeout);
@@ -104,6 +108,8 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
                     var commandTimeout = ReadValueFromIniFileWrapper(_InifileWrapper, "Daten", "LockTimeout", "180");
                     if (!int.TryParse(commandTimeout, out _DbLockTimeout))
                     {
+                        // Read again next time, so a wrong value never passes as 0.
+                        _DbLockTimeout = -1;
                         throw new ApplicationException($"Fehler beim Lesen des Datenbank LockTimeouts ({commandTimeout}). Bitte korrigieren Sie die Einstellungen.");
                     }
                     // Values below 5 are raised to 5, for example "2" becomes 5.

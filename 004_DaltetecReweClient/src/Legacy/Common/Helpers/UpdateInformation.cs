@@ -112,11 +112,11 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
                     if (!string.IsNullOrEmpty(tmp) &&  tmp.IndexOf("=",0)>0 && foundsection)
                         retVal.Add(tmp.Substring(tmp.IndexOf("=",0) + 1));
 
-                    // Any line containing the section text, not just a header, switches collecting
-                    // on. Any other line with both brackets switches it off.
-                    if (tmp.ToUpper().Contains(section.ToUpper()))
+                    // A header line containing the section text switches collecting on, any other
+                    // header line switches it off.
+                    if (tmp.StartsWith("[") && tmp.ToUpper().Contains(section.ToUpper()))
                         foundsection = true;
-                    else if(tmp.Contains("[") && tmp.Contains("]"))
+                    else if(tmp.StartsWith("[") && tmp.Contains("]"))
                         foundsection=false;
                 }
             }
