@@ -1,4 +1,3 @@
-using System;
 using DRAVABEX.Applications.KOrg.EMail;
 
 // Host.exe CreateRule <mail file>…: the Outlook add-in loader's "create rule" command. It hands the
@@ -7,12 +6,6 @@ static class StartCreateRule
 {
     public static int Run(string[] args)
     {
-        if (args.Length == 0)
-        {
-            Console.Error.WriteLine("usage: Host.exe CreateRule <mail file>…");
-            return 2;
-        }
-        new EMailApplicationClass().ExecuteCommand(Constants.CommandCreateRule, StartImportMails.TemporaryCopies(args));
-        return 0;
+        return StartImportMails.HandOver("CreateRule", Constants.CommandCreateRule, args);
     }
 }

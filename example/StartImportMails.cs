@@ -10,20 +10,19 @@ static class StartImportMails
 {
     public static int Run(string[] args)
     {
-        if (args.Length == 0)
-        {
-            Console.Error.WriteLine("usage: Host.exe ImportMails <mail file>…");
-            return 2;
-        }
-        new EMailApplicationClass().ExecuteCommand(Constants.CommandImport, TemporaryCopies(args));
-        return 0;
+        return HandOver("ImportMails", Constants.CommandImport, args);
     }
 
     /// <summary>
-    /// The mails as the loader hands them over: temporary copies of the files.
+    /// The loader's command on the mails as it hands them over: temporary copies of the files.
     /// </summary>
-    internal static ArrayList TemporaryCopies(string[] files)
+    internal static int HandOver(string name, string command, string[] files)
     {
+        if (files.Length == 0)
+        {
+            Console.Error.WriteLine("usage: Host.exe " + name + " <mail file>…");
+            return 2;
+        }
         ArrayList mails = new ArrayList();
         foreach (string file in files)
         {
@@ -31,6 +30,7 @@ static class StartImportMails
             File.Copy(file, copy);
             mails.Add(copy);
         }
-        return mails;
+        new EMailApplicationClass().ExecuteCommand(command, mails);
+        return 0;
     }
 }
