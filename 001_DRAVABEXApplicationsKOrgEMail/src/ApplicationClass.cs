@@ -77,8 +77,8 @@ namespace DRAVABEX.Applications.KOrg.EMail
 		/// </summary>
 		public ApplicationClass()
 		{
-			((OutlookStore)OutlookStore.GetInstance()).BusinessLogicHandler += new DRAVABEX.Common.KOrg.TransferableObjectSystem.ObjectStore.BusinessLogicHandlerDelegate(BusinessLogicHandler.ProcessDefaults);
-			((OutlookStore)OutlookStore.GetInstance()).BusinessLogicHandler += new DRAVABEX.Common.KOrg.TransferableObjectSystem.ObjectStore.BusinessLogicHandlerDelegate(BusinessLogicHandler.ProcessAttachments);
+			OutlookStore.GetInstance().BusinessLogicHandler += new DRAVABEX.Common.KOrg.TransferableObjectSystem.ObjectStore.BusinessLogicHandlerDelegate(BusinessLogicHandler.ProcessDefaults);
+			OutlookStore.GetInstance().BusinessLogicHandler += new DRAVABEX.Common.KOrg.TransferableObjectSystem.ObjectStore.BusinessLogicHandlerDelegate(BusinessLogicHandler.ProcessAttachments);
 			// ImportMails only continues if the clerk lookup replaces this zero with a positive
 			// id.
 			_exchangeUserID = 0;
@@ -164,7 +164,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 			_transferableObjects = new ArrayList();
 			// The business-logic handlers registered in the constructor run on this store's
 			// ResultsFetched event and set Keywords, Year and Attachments.
-			ObjectStoreResult results = ((OutlookStore)OutlookStore.GetInstance()).QueryTransferableObjects("DRAVABEX_EMail", eMails);
+			ObjectStoreResult results = OutlookStore.GetInstance().QueryTransferableObjects("DRAVABEX_EMail", eMails);
 
 			// Collect e-mail-addresses which are not set by the business layer
 
@@ -323,7 +323,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 			ArrayList param = new ArrayList(1);
 			// Ids 12 and 15 give "WHERE idEMail IN (12,15)".
 			param.Add(query.ToString().TrimEnd(new char[] { ',' }) + ")");
-			ObjectStoreResult os = ((DatabaseStore)DatabaseStore.Instance).QueryTransferableObjects("DRAVABEX_EMail", param);
+			ObjectStoreResult os = DatabaseStore.Instance.QueryTransferableObjects("DRAVABEX_EMail", param);
 			_transferableObjects = new ArrayList();
 			
 			// Evaluate results

@@ -13,8 +13,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 
         public static bool ReadFile(string inName, string outName, ref string errText)
         {
-            bool retVal = EncryptFile(inName, outName, false, ref errText);
-            return retVal;
+            return EncryptFile(inName, outName, false, ref errText);
         }
 
         public static bool SaveFile(string inName, string outName, bool deleteSource, ref string errText)
