@@ -27,7 +27,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 		/// Clerk id. Zero means no clerk has been resolved yet; in update mode it holds the
 		/// recording clerk passed in by the caller.
 		/// </summary>
-		private int _exchangeUserID;
+		private int _clerkID;
 		private string _userName;
 
 		/// <summary>
@@ -68,7 +68,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 		{
 			get
 			{
-				return _exchangeUserID;
+				return _clerkID;
 			}
 		}
 
@@ -81,7 +81,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 			OutlookStore.GetInstance().BusinessLogicHandler += new DRAVABEX.Common.KOrg.TransferableObjectSystem.ObjectStore.BusinessLogicHandlerDelegate(BusinessLogicHandler.ProcessAttachments);
 			// ImportMails only continues if the clerk lookup replaces this zero with a positive
 			// id.
-			_exchangeUserID = 0;
+			_clerkID = 0;
 		}
 
 		/// <summary>
@@ -142,7 +142,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 				// check below reports it.
 				if (System.DBNull.Value != cmd.Parameters["@clerk_id"].Value)
 				{
-					_exchangeUserID = (int)cmd.Parameters["@clerk_id"].Value;
+					_clerkID = (int)cmd.Parameters["@clerk_id"].Value;
 					_userName = (string)cmd.Parameters["@clerk_name"].Value;
 				}
 			}
@@ -154,7 +154,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 			}
 
 			// Check if the clerk-id was found
-			if (_exchangeUserID <= 0)
+			if (_clerkID <= 0)
 			{
 				MessageBox.Show(null, "Es konnte kein gültiger Benutzer für den angemeldeten Exchange-Benutzer (" + exchangeUser + ") gefunden werden.", "E-Mail-Ablage");
 				return;
@@ -307,7 +307,7 @@ namespace DRAVABEX.Applications.KOrg.EMail
 			_updateOnWrite = true;
 			// In update mode the recording clerk comes from the caller instead of the Exchange
 			// lookup.
-			_exchangeUserID = recordingClerk;
+			_clerkID = recordingClerk;
 
 			// Build query
 			StringBuilder query = new StringBuilder("WHERE idEMail IN (");
@@ -483,10 +483,10 @@ namespace DRAVABEX.Applications.KOrg.EMail
 					t["ResponsiblePartner"] = System.DBNull.Value;
 				}
 
-				//Setze Sachbearbeiter für den schreibenden Benutzer. _exchangeUserID gibt den lokalen treffenden Sachbearbeiter
+				//Setze Sachbearbeiter für den schreibenden Benutzer. _clerkID gibt den lokalen treffenden Sachbearbeiter
 				// den wir dann suchen können, um das Feld LetzteBearbeitung mit Output-Data zu füllen, ohne einen Trigger hier schreiben
 				// zu müssen ;)!
-				t["RecordingClerk"] = _exchangeUserID;
+				t["RecordingClerk"] = _clerkID;
 
 				if (!errorfound)
 				{
