@@ -360,7 +360,7 @@ namespace DRAVABEX.Applications.KOrg.EMail {
             this.personTypAuswahl.Name = "personTypAuswahl";
             this.personTypAuswahl.Size = new System.Drawing.Size( 80, 21 );
             this.personTypAuswahl.TabIndex = 1;
-            this.personTypAuswahl.SelectedIndexChanged += new System.EventHandler( this.comboBox1_SelectedIndexChanged );
+            this.personTypAuswahl.SelectedIndexChanged += new System.EventHandler( this.personTypAuswahl_SelectedIndexChanged );
             // 
             // personAuswahl
             // 
@@ -1019,7 +1019,7 @@ namespace DRAVABEX.Applications.KOrg.EMail {
             Close();
         }
 
-        private void comboBox1_SelectedIndexChanged( object sender, EventArgs e ) {
+        private void personTypAuswahl_SelectedIndexChanged( object sender, EventArgs e ) {
             personAuswahl.InitNewControlType( personTypAuswahl.SelectedItem.ToString(), "", false );
         }
 
