@@ -145,37 +145,37 @@ namespace DRAVABEX.Applications.KOrg.EMailAblage
 		/// a null dictionary when the selection is null or empty. Otherwise the dictionary maps
 		/// each new document id to the subject, cut to 50 characters.
 		/// </summary>
-		internal bool PrepareDragNDropData(DataTable selection, int createdInfileId, int fileBelongsClerkId, int fileIsTimeSpanId, int editingClerkId, out IDictionary<int, string> mailIdMailName)
+		internal bool PrepareDragNDropData(DataTable selection, int createdInfileId, int fileBelongsClerkId, int fileIsTimeSpanId, int editingClerkId, out IDictionary<int, string> documentIdMailName)
 		{
 			if (_docVId == 0)
 			{
 				PostbucheintragFactory.GetInstance().DokVKeyAndAppIdToDokVId(1, 2026, ref _docVId);
 			}
 			
-			mailIdMailName = null;
+			documentIdMailName = null;
 			
 			DataAccessFramework daf = new DataAccessFramework(this);
-			int cnt = 0;
+			int documentId = 0;
 
 			if (selection != null && selection.Rows.Count > 0)
 			{
-				mailIdMailName = new Dictionary<int, string>();
+				documentIdMailName = new Dictionary<int, string>();
 				foreach (DataRow row in selection.Rows)
 				{
-					// cnt is passed by ref, and its value after the call is used as the document
+					// documentId is passed by ref, and its value after the call is used as the document
 					// id for the dictionary key and for flDocument.
 					daf.NewDocInfo(_docVId, (int)row["AssociatedPersonId"], fileIsTimeSpanId,
-					               editingClerkId, "", ref cnt);
+					               editingClerkId, "", ref documentId);
 
 					//just take 50 chars
-					mailIdMailName[cnt] = ((string)row["Subject"]).Length > 50 ? ((string)row["Subject"]).Substring(0, 50) : (string)row["Subject"];
+					documentIdMailName[documentId] = ((string)row["Subject"]).Length > 50 ? ((string)row["Subject"]).Substring(0, 50) : (string)row["Subject"];
 
 					System.Data.SqlClient.SqlCommand command = new System.Data.SqlClient.SqlCommand();
 					command.CommandType = CommandType.Text;
 					command.Connection = OpenConnection();
 					command.CommandText = @"INSERT INTO tEMailDocument (flEMail, flDocument) VALUES(@mailId, @documentId)";
 					command.Parameters.Add("@mailId", SqlDbType.Int).Value = (int)row["idEMail"];
-					command.Parameters.Add("@documentId", SqlDbType.Int).Value = cnt;
+					command.Parameters.Add("@documentId", SqlDbType.Int).Value = documentId;
 					command.ExecuteNonQuery();
 					CloseConnection();
 				}
