@@ -61,8 +61,7 @@ namespace DRAVABEX.Applications.KOrg.EMailAblage
 				return false;
 			}
 			
-			System.Data.SqlClient.SqlConnection conn = OpenConnection();
-			bool success = EMailKeyBean.DeleteMails(mailKeys, conn, ref errorString);
+			bool success = EMailKeyBean.DeleteMails(mailKeys, OpenConnection(), ref errorString);
 			CloseConnection();
 			
 			Notifier.GetInstance().RaiseChange(this, null);
