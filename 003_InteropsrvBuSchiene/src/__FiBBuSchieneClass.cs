@@ -38,7 +38,7 @@ namespace Interop.srvBuSchiene
         void evDokumentVerweis([In] int Archivnr);
 
         [DispId(9), MethodImpl(MethodImplOptions.InternalCall)]
-        void evLastAutoArchivNr([In, MarshalAs(UnmanagedType.BStr)] string Archivierungsschl端ssel);
+        void evLastAutoArchivNr([In, MarshalAs(UnmanagedType.BStr)] string Archivierungsschlüssel);
 
         [DispId(10), MethodImpl(MethodImplOptions.InternalCall)]
         void evRefreshAll();
@@ -207,7 +207,7 @@ namespace Interop.srvBuSchiene
     public delegate void __FiBBuSchieneClass_evDokumentVerweisEventHandler(int Archivnr);
 
     [ComVisible(false)]
-    public delegate void __FiBBuSchieneClass_evLastAutoArchivNrEventHandler(string Archivierungsschl端ssel);
+    public delegate void __FiBBuSchieneClass_evLastAutoArchivNrEventHandler(string Archivierungsschlüssel);
 
     [ComVisible(false)]
     public delegate void __FiBBuSchieneClass_evRefreshAllEventHandler();

@@ -310,9 +310,9 @@ namespace Interop.srvBuSchiene {
         /// <summary>
         ///Default event handler calling all registered delegates for evLastAutoArchivNr.
         ///</summary>
-        public void evLastAutoArchivNr(string Archivierungsschl端ssel) {
+        public void evLastAutoArchivNr(string Archivierungsschlüssel) {
             if ((this.m_evLastAutoArchivNrDelegate != null)) {
-                this.m_evLastAutoArchivNrDelegate(Archivierungsschl端ssel);
+                this.m_evLastAutoArchivNrDelegate(Archivierungsschlüssel);
             }
         }
 
