@@ -15,7 +15,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common
 
         void ProcessGetYearMessage(GetYearMessage getYearMessage);
 
-        void ProcessGetYearOfDocMessage(GetYearOfDocMessage getYearMessage);
+        void ProcessGetYearOfDocMessage(GetYearOfDocMessage getYearOfDocMessage);
 
         /// <summary>
         /// The returned string is the answer to the request, not a notification.

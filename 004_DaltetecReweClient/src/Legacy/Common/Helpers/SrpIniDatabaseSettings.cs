@@ -105,12 +105,12 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
             {
                 if (_DbLockTimeout == -1)
                 {
-                    var commandTimeout = ReadValueFromIniFileWrapper(_InifileWrapper, "Daten", "LockTimeout", "180");
-                    if (!int.TryParse(commandTimeout, out _DbLockTimeout))
+                    var lockTimeout = ReadValueFromIniFileWrapper(_InifileWrapper, "Daten", "LockTimeout", "180");
+                    if (!int.TryParse(lockTimeout, out _DbLockTimeout))
                     {
                         // Read again next time, so a wrong value never passes as 0.
                         _DbLockTimeout = -1;
-                        throw new ApplicationException($"Fehler beim Lesen des Datenbank LockTimeouts ({commandTimeout}). Bitte korrigieren Sie die Einstellungen.");
+                        throw new ApplicationException($"Fehler beim Lesen des Datenbank LockTimeouts ({lockTimeout}). Bitte korrigieren Sie die Einstellungen.");
                     }
                     // Values below 5 are raised to 5, for example "2" becomes 5.
                     _DbLockTimeout = Math.Max(5, _DbLockTimeout);

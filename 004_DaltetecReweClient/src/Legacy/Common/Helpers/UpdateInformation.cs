@@ -99,24 +99,24 @@ namespace Daltetec.Rewe.Client.Legacy.Common.Helpers
            
             bool foundsection=false;
 
-            string tmp = string.Empty;
+            string line = string.Empty;
 
             List<string> retVal = new List<string>(); 
             
             using (var sr = new StreamReader(ini))
             {
-                while((tmp = sr.ReadLine()) !=null)
+                while((line = sr.ReadLine()) !=null)
                 {
                     // This runs before the header test below, so the header line itself is never
                     // collected. A line starting with '=' is skipped.
-                    if (!string.IsNullOrEmpty(tmp) &&  tmp.IndexOf("=",0)>0 && foundsection)
-                        retVal.Add(tmp.Substring(tmp.IndexOf("=",0) + 1));
+                    if (!string.IsNullOrEmpty(line) &&  line.IndexOf("=",0)>0 && foundsection)
+                        retVal.Add(line.Substring(line.IndexOf("=",0) + 1));
 
                     // A header line containing the section text switches collecting on, any other
                     // header line switches it off.
-                    if (tmp.StartsWith("[") && tmp.ToUpper().Contains(section.ToUpper()))
+                    if (line.StartsWith("[") && line.ToUpper().Contains(section.ToUpper()))
                         foundsection = true;
-                    else if(tmp.StartsWith("[") && tmp.Contains("]"))
+                    else if(line.StartsWith("[") && line.Contains("]"))
                         foundsection=false;
                 }
             }

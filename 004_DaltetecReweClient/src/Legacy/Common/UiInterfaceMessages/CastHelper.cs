@@ -5,21 +5,21 @@ namespace Daltetec.Rewe.Client.Legacy.Common.UiInterfaceMessages
 {
     public static class CastHelper
     {
-        public static IntPtr CastHandle(object p)
+        public static IntPtr CastHandle(object value)
         {
             // Null, or any type other than short or int, gives IntPtr(-1).
             int handle = -1;
-            if (p != null)
+            if (value != null)
             {
-                Type t = p.GetType();
+                Type t = value.GetType();
                 if (t == typeof(short))
                 {
                     // A short keeps its sign, so (short)-2 gives -2.
-                    handle = (short)p;
+                    handle = (short)value;
                 }
                 else if (t == typeof(int))
                 {
-                    handle = (int)p;
+                    handle = (int)value;
                 }
             }
             return new IntPtr(handle);
