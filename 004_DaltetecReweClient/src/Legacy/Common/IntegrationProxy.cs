@@ -53,7 +53,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common
                 // Message 70 takes the user id and false by ref. Values written back by the callee
                 // are not read.
                 object postNachrichtVal = false;
-                ((srvUIConst._UIInterfaceClass)_ApplicationObject).gNotify(this, 70, ref userIdVal, ref postNachrichtVal);
+                _ApplicationObject.gNotify(this, 70, ref userIdVal, ref postNachrichtVal);
             }
             catch (Exception e)
             {

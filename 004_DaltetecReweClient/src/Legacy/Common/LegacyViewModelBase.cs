@@ -179,7 +179,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common
                 // DocumentPoco.
                 if (DocumentPoco.IdFolderStructure == Guid.Empty || DocumentPoco.DocumentNotInNavigation)
                 {
-                    var docTemplatePoco = (DocumentTemplatePoco)DocumentPoco.DocumentTemplate;
+                    var docTemplatePoco = DocumentPoco.DocumentTemplate;
                     var ctxData = new ContextData()
                     {
                         AppId = docTemplatePoco.ApplicationId.ToInteger(),

@@ -46,10 +46,9 @@ namespace Microsoft.Practices.ServiceLocation
 			}
 
 			var securableCategoryName = currentCompany.GetSecurableCategoryName();
-			// Null takes the principal's slot, so the principal argument is not passed on. The
-			// cast throws InvalidCastException unless the template is a DocumentTemplatePoco.
+			// Null takes the principal's slot, so the principal argument is not passed on.
 			var result = sl.GetInstance<IAccessControlCmc>().IsAccessAllowed(null, requestedPermissions,
-				securableCategoryName, currentCompany.PersonId, "Dokument", ((DocumentTemplatePoco)documentTemplate).Id);
+				securableCategoryName, currentCompany.PersonId, "Dokument", documentTemplate.Id);
 			return result;
 		}
 	}
