@@ -71,12 +71,9 @@ namespace System
 		/// <returns></returns>
 		public static int GetIntValue(this Array array, params int[] indices)
 		{
-			var data = array.GetValue(indices);
 			// Convert.ToInt32 returns 0 for null and rounds doubles to even (2.5 gives 2).
 			// Out-of-range values throw OverflowException.
-			var intResult = Convert.ToInt32(data);
-
-			return intResult;
+			return Convert.ToInt32(array.GetValue(indices));
 		}
 
 		/// <summary>
@@ -87,12 +84,9 @@ namespace System
 		/// <returns></returns>
 		public static bool GetBooleanValue(this Array array, params int[] indices)
 		{
-			var data = array.GetValue(indices);
 			// Null gives false and numbers give true when non-zero, so the legacy -1 reads as
 			// true.
-			var blnResult = Convert.ToBoolean(data);
-
-			return blnResult;
+			return Convert.ToBoolean(array.GetValue(indices));
 		}
 
 		/// <summary>
@@ -117,9 +111,7 @@ namespace System
 		{
 			// The value passes through Int32, so handles wider than 32 bits cannot come back
 			// intact.
-			var val = GetIntValue(array, indices);
-
-			return new System.IntPtr(val);
+			return new System.IntPtr(GetIntValue(array, indices));
 		}
 	}
 }

@@ -95,8 +95,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common
 			// Register events. 
 			FrameworkCommands.LegacyTransactionDataPathSet.RegisterCommand(new DelegateCommand<object>(OnLegacyApplicationPathSet));
 
-			var res = ServiceLocator.GetInstance<ILocalizedResourceProvider>();
-			res.RegisterResources(typeof(LegacyResources));
+			ServiceLocator.GetInstance<ILocalizedResourceProvider>().RegisterResources(typeof(LegacyResources));
 		}
 
 		/// <summary>

@@ -145,8 +145,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common
             {
                 var keyTabGroup = string.Format("{0}-{1}.xml", DocumentData.AppId, DocumentData.DocVKey);
 
-                var ribbonTabGroups = GetContextualTabgroups(ribbon, GetType().Assembly, GetType().Namespace + ".RibbonStructures", keyTabGroup);
-                return ribbonTabGroups;
+                return GetContextualTabgroups(ribbon, GetType().Assembly, GetType().Namespace + ".RibbonStructures", keyTabGroup);
             }
 
             return null;

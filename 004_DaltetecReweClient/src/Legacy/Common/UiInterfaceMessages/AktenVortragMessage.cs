@@ -52,7 +52,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common.UiInterfaceMessages
 
         public override object GetVParam()
         {
-            object[] param = new object[]
+            return new object[]
             {
                 DocumentId, 
                 DocumentTemplateId, 
@@ -63,7 +63,6 @@ namespace Daltetec.Rewe.Client.Legacy.Common.UiInterfaceMessages
                 _NewYearId,
                 _PropertyString
             };
-            return param;
         }
 
         public override void MapVParam(ref object vParam)

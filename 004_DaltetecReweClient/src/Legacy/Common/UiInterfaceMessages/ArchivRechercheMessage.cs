@@ -67,7 +67,7 @@ namespace Daltetec.Rewe.Client.Legacy.Common.UiInterfaceMessages
         }
         public override object GetVParam()
         {
-            object[] param = new object[]
+            return new object[]
             {
                 ArchivRechercheTyp,
                 Jahr,
@@ -76,7 +76,6 @@ namespace Daltetec.Rewe.Client.Legacy.Common.UiInterfaceMessages
                 Sachgebiete.ToArray(),
                 DocumentId
             };
-            return param;
         }
     }
 }

@@ -47,9 +47,8 @@ namespace Microsoft.Practices.ServiceLocation
 
 			var securableCategoryName = currentCompany.GetSecurableCategoryName();
 			// Null takes the principal's slot, so the principal argument is not passed on.
-			var result = sl.GetInstance<IAccessControlCmc>().IsAccessAllowed(null, requestedPermissions,
+			return sl.GetInstance<IAccessControlCmc>().IsAccessAllowed(null, requestedPermissions,
 				securableCategoryName, currentCompany.PersonId, "Dokument", documentTemplate.Id);
-			return result;
 		}
 	}
 }
