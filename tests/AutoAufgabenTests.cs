@@ -184,7 +184,7 @@ public class AutoAufgabenTests : AutoAufgabenData
         digibar.SetPropertiesDigibar(1, "Allgemein", @"C:\Im port", @"D:\Sich erung", 30, 501, 1);
         int id = Save(Enums.AufgabenArt.DateiImportAktenmanager, digibar.SpecialProperties);
         var import = new AufgabeMandantenImport();
-        import.SetPropertiesDigibar(@"\\server\mta dateien", "", 7);
+        import.SetPropertiesMandantenImport(@"\\server\mta dateien", "", 7);
         Save(Enums.AufgabenArt.MandantenImport, import.SpecialProperties);
 
         var geladen = (AufgabeDigitalbar)Bo(Enums.AufgabenArt.DateiImportAktenmanager).Aufgaben.Single();

@@ -180,7 +180,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
             }
         }
 
-        internal void SetPropertiesDigibar(string watch, string archiv, int tage)
+        internal void SetPropertiesMandantenImport(string watch, string archiv, int tage)
         {
             string output = string.Empty;
 

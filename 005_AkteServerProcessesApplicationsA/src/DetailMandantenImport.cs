@@ -94,7 +94,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 			// non-numeric input becomes 0.
 			if (!int.TryParse(txtTage.Text, out var days)) { days = 0; }
 
-			aufgabe.SetPropertiesDigibar(path, archive, days);
+			aufgabe.SetPropertiesMandantenImport(path, archive, days);
 
 			return true;
 		}
