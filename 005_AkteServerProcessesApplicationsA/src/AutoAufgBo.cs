@@ -432,12 +432,12 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 					if (mandanten.Count > 1
 						&& mandanten.IndexOf(_clientId) >= 0)
 					{
-						var mdId = new List<int>(1)
+						var mandantIds = new List<int>(1)
 						           	{
 						           		_clientId
 						           	};
-						var mId = GetMandantNrn(mdId, _location == Location.Kanzlei).FirstOrDefault();
-						MessageBox.Show(string.Format("Für {0} \"{1}\" ", (_location == Location.Mandant ? "den Mandanten" : "die Kanzlei"), mId) +
+						var mandantNr = GetMandantNrn(mandantIds, _location == Location.Kanzlei).FirstOrDefault();
+						MessageBox.Show(string.Format("Für {0} \"{1}\" ", (_location == Location.Mandant ? "den Mandanten" : "die Kanzlei"), mandantNr) +
 							"wurde bereits eine Automatische Aufgabe in der Zentralakte angelegt, in der weitere Mandanten/Kanzleien enthalten sind." + Environment.NewLine +
 							"Bitte nehmen Sie die Verwaltung des automatischen Buchungsimports im Dokument \"automatische Aufgaben\" in der Zentralakte vor.",
 							"Automatische Aufgaben / Buchungsimport", MessageBoxButtons.OK, MessageBoxIcon.Information);
