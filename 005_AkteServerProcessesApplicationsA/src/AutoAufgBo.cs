@@ -296,8 +296,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 					};
 			// The stored procedure's scalar result becomes the task's Id, including the new Id
 			// after an insert.
-			var result = (int)ExecuteScalar(CommandType.StoredProcedure, sp, parameters);
-			aufgabe.Id = result;
+			aufgabe.Id = (int)ExecuteScalar(CommandType.StoredProcedure, sp, parameters);
 			// This is a second DateTime.Now call, so it can differ by milliseconds from the value
 			// sent as @geaendert.
 			aufgabe.GeaendertAm = DateTime.Now;
@@ -615,7 +614,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 					var aufgabeNachrichten = new AufgabePortalnachrichtenLoeschen();
 					// The default start is tomorrow at 04:00, repeating every day. Example: on a
 					// Monday this gives Tuesday 04:00.
-					aufgabeNachrichten.Start = new DateTime?(DateTime.Today.AddDays(1.0).AddHours(4.0));
+					aufgabeNachrichten.Start = DateTime.Today.AddDays(1.0).AddHours(4.0);
 					aufgabeNachrichten.Rhythmus = Enums.Rhythmus.Tage;
 					aufgabeNachrichten.RhythmusCount = 1;
 					return aufgabeNachrichten; //Next day 4am
