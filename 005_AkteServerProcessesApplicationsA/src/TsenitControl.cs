@@ -77,7 +77,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 
                 // HelpProvider
                 wikiHelpProvider.DefaultHelpString = "HID_AKTE_STAMMDATEN_AUTOMATISCHEAUFGABEN_ARBEITSBEREICH";
-                _ = wikiHelpProvider.HelpNamespace = "akte_stammdaten.xml";
+                wikiHelpProvider.HelpNamespace = "akte_stammdaten.xml";
                 wikiHelpProvider.SetShowHelp(this, true);
                 // oldhelpProvider: ausblenden
                 helpProvider.SetShowHelp(this, false);
@@ -356,7 +356,6 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
             {
                 return false;
             }
-            int idBeforeSave = currentAufgabe.Id;
 
             // Any non-zero result counts as failure and leaves the grid untouched.
             if (_bo.SaveAufgabe(currentAufgabe, _detail.SaveClientSelection) != 0)
@@ -439,7 +438,6 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
                 return;
             }
 
-            _ = _bo.CurrentAufgabe;
             _bo.DeleteAufgabe(_bo.CurrentAufgabe);
 
             _bo.Refresh();
@@ -476,10 +474,9 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
         {
             Static.Trace.TraceInformation($"rowHandle={rowHandle}");
 
-            Aufgabe _temp = gridViewAufgaben.GetRow(rowHandle) as Aufgabe;
             // A handle without an Aufgabe, such as -1, yields a fresh task of the current type, so
             // the detail always has an object to show.
-            Aufgabe aktuelleAufgabe = _temp ?? new Aufgabe { Aufgabenart = _bo.CurrentAufgabenArt.Art };
+            Aufgabe aktuelleAufgabe = gridViewAufgaben.GetRow(rowHandle) as Aufgabe ?? new Aufgabe { Aufgabenart = _bo.CurrentAufgabenArt.Art };
             _bo.CurrentAufgabe = aktuelleAufgabe;
             _detail?.PopulateCtrl();
             IsDirty = false;
