@@ -73,7 +73,7 @@ namespace Akte.ServerProcesses.Applications.AutoAufgaben
 			foreach (Enums.Rhythmus rhythmus in typeof(Enums.Rhythmus).GetEnumValues())
 			{
 				// The value 0 and Sekunden are not offered as rhythms for this task.
-				if (rhythmus == 0 || rhythmus == Enums.Rhythmus.Sekunden) { continue; }
+				if (rhythmus == Enums.Rhythmus.Dauerhaft || rhythmus == Enums.Rhythmus.Sekunden) { continue; }
 				
 				cbRhythmus.Properties.Items.Add(rhythmus);
 			}
