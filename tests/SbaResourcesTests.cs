@@ -44,7 +44,7 @@ public class SbaResourcesTests : IDisposable
     static UDInstance LoggedIn(RecordInfo info)
     {
         var ud = UAInstanceServer.GetInstance().GetUDInstance();
-        Assert.True(Utils.LoginUD(ud, info, out string customError, out string pawnMessage), customError + pawnMessage);
+        Assert.True(Utils.LoginUD(ud, info, out string customError, out string loginMessage), customError + loginMessage);
         ud.SetMandant(info.ClientNo, info.OfficeNo, 0, -1);
         return ud;
     }
@@ -82,9 +82,9 @@ public class SbaResourcesTests : IDisposable
         Assert.True(Utils.LoginUD(ud, selfBooker, out _, out _));
         Assert.Equal("selbst", selfBooker.User);
 
-        Assert.False(Utils.LoginUD(ud, Info("niemand"), out string none, out string pawn));
+        Assert.False(Utils.LoginUD(ud, Info("niemand"), out string none, out string loginMessage));
         Assert.Equal("", none);
-        Assert.Equal("Der Benutzer niemand ist im SBA nicht angelegt.", pawn);
+        Assert.Equal("Der Benutzer niemand ist im SBA nicht angelegt.", loginMessage);
     }
 
     [Fact]

@@ -105,11 +105,11 @@ namespace SBA.Tools.Export.Resources
                 return ResourcesLoginResult.Successful;
             }
 
-            _isStarted = Utils.LoginUD(UDInstance, _info, out string customError, out string pawnMessage);
+            _isStarted = Utils.LoginUD(UDInstance, _info, out string customError, out string loginMessage);
 
             if (!_isStarted)
             {
-                // customError, when present, wins over pawnMessage and is prefixed with the user
+                // customError, when present, wins over loginMessage and is prefixed with the user
                 // name.
                 if (!string.IsNullOrEmpty(customError))
                 {
@@ -118,7 +118,7 @@ namespace SBA.Tools.Export.Resources
                 }
                 else
                 {
-                    message = pawnMessage;
+                    message = loginMessage;
                     return ResourcesLoginResult.NotSuccessful;
                 }
             }

@@ -7,13 +7,13 @@ namespace SBA.Tools.Export.Resources
     {
         /// <summary>
         /// Logs the record's user in to the instance under the name BuildUpSbaUser decides.
-        /// customError carries a refused name (self-booking conflicts), pawnMessage the server's
+        /// customError carries a refused name (self-booking conflicts), loginMessage the server's
         /// answer to a failed login.
         /// </summary>
-        internal static bool LoginUD(UDInstance udInstance, SBA.Record.Interface.RecordInfo info, out string customError, out string pawnMessage)
+        internal static bool LoginUD(UDInstance udInstance, SBA.Record.Interface.RecordInfo info, out string customError, out string loginMessage)
         {
             customError = string.Empty;
-            pawnMessage = string.Empty;
+            loginMessage = string.Empty;
 
             try
             {
@@ -25,7 +25,7 @@ namespace SBA.Tools.Export.Resources
                 return false;
             }
 
-            return udInstance.Login(info.User, out pawnMessage);
+            return udInstance.Login(info.User, out loginMessage);
         }
     }
 }
