@@ -651,9 +651,9 @@ namespace SBA.Tools.Export.Resources
             // Write failures are only traced, so logging never stops the export.
             try
             {
-                using (StreamWriter imgWriteStream = File.AppendText(protokollFile))
+                using (StreamWriter protokollWriter = File.AppendText(protokollFile))
                 {
-                    imgWriteStream.WriteLine(string.Format("Export-Status: {0}", expState.Result));
+                    protokollWriter.WriteLine(string.Format("Export-Status: {0}", expState.Result));
                 }
             }
             catch (Exception ex)
@@ -666,9 +666,9 @@ namespace SBA.Tools.Export.Resources
         {
             try
             {
-                using (StreamWriter imgWriteStream = File.AppendText(protokollFile))
+                using (StreamWriter protokollWriter = File.AppendText(protokollFile))
                 {
-                    imgWriteStream.WriteLine(text);
+                    protokollWriter.WriteLine(text);
                 }
             }
             catch (Exception ex)
