@@ -44,8 +44,7 @@ namespace SBA.Tools.Export.Resources
             {
                 if (_udInstance == null)
                 {
-                    var uaInsServer = UAInstanceServer.GetInstance();
-                    _udInstance = uaInsServer.GetUDInstance();
+                    _udInstance = UAInstanceServer.GetInstance().GetUDInstance();
                 }
                 return _udInstance;
             }
@@ -152,8 +151,7 @@ namespace SBA.Tools.Export.Resources
             if (udInstance.UserContext != null)
                 udInstance.UserContext.Dispose();
 
-            var uaInsServer = UAInstanceServer.GetInstance();
-            uaInsServer.DeleteUDInstance(udInstance.InstanceUID);
+            UAInstanceServer.GetInstance().DeleteUDInstance(udInstance.InstanceUID);
         }
 
         /// <summary>

@@ -80,8 +80,7 @@ namespace SBA.Tools.Export.Resources
             {
                 if (_UDInstance == null)
                 {
-                    var uaInsServer = UAInstanceServer.GetInstance();
-                    _UDInstance = uaInsServer.GetUDInstance();
+                    _UDInstance = UAInstanceServer.GetInstance().GetUDInstance();
                 }
                 return _UDInstance;
             }
@@ -642,8 +641,7 @@ namespace SBA.Tools.Export.Resources
             docResults.Add(docResult);
 
             aktPdfDok++;
-            var percent = (int)(aktPdfDok * percentStep);
-            worker.ReportProgress(percent);
+            worker.ReportProgress((int)(aktPdfDok * percentStep));
         }
 
         private static void writeProtokoll(string protokollFile, Uniarchiv.UACommonUD.ArcExportUDD2.ExportState expState)
