@@ -303,8 +303,7 @@ namespace Dorrinex.Business.Global.DocuWare.SbaImport
                     string indexName = ReadNode.ByName(indexNode, "NAME");
                     if(sbaDatenübernahme && indexName == "ArchivID")
                     {
-                        string indexWert = ReadNode.ByName(indexNode, "WERT");
-                        HeftID = indexWert;
+                        HeftID = ReadNode.ByName(indexNode, "WERT");
                         gefunden = true;
                         if(!readBarcode)
                             break;
